@@ -1,0 +1,41 @@
+using UnityEngine;
+using UnityEngine.Networking;
+using System.Collections;
+using System.Collections.Generic;
+
+
+public class InternetConnectivityHandler : MonoBehaviour
+{
+    public static InternetConnectivityHandler Instance;
+
+    [SerializeField]
+    private bool hasInternetConnection;
+    public bool IsInternetAvailable { get { return (Application.internetReachability != NetworkReachability.NotReachable); } }
+
+    void Start()
+    {
+        Instance = this;
+        StartCoroutine(CheckInternet());
+    }
+
+    IEnumerator CheckInternet()
+    {
+        bool hasConnection = true;
+        WWW jsonFileLink = new WWW("https://www.google.com");
+        yield return jsonFileLink;
+        if (!string.IsNullOrEmpty(jsonFileLink.error))
+        {
+            hasConnection = false;
+        }
+        if (hasConnection)
+        {
+            hasInternetConnection = true;
+        }
+        else
+        {
+            hasInternetConnection = false;
+        }
+        yield return new WaitForSeconds(0.1f);
+        StartCoroutine(CheckInternet());
+    }
+}

@@ -1,0 +1,28 @@
+/*
+ * Publishes the current game mode through a static Instance set in Start; LayoutScript reads it to
+ * pick the end-of-game buttons.
+ */
+using UnityEngine;
+
+public class JGameHandler : MonoBehaviour {
+
+    void Start()
+    {
+        Instance = this;
+    }
+
+    static public JGameHandler Instance;
+
+    public enum GameMode
+    {
+        MainScene,
+        NormalScene,
+        FentaNorScene,
+    }
+    public GameMode _GameModeObj;
+	
+	void Update () 
+    {
+		
+	}
+}
