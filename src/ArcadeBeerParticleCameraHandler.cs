@@ -7,6 +7,7 @@
  * runs on disable or through ResetBeerParticles.
  */
 using UnityEngine;
+using ir.alsavia.lib.Unity.Scripts;
 
 public class ArcadeBeerParticleCameraHandler : MonoBehaviour {
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
+using ir.alsavia.lib.Unity.Scripts;
 
 public class ArcadePauseUIManager : GuiItemsManagerExtended
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using ir.alsavia.lib.Unity.Scripts;
 
 public class CameraRotation : MonoBehaviour
 {

@@ -166,7 +166,7 @@ public class GUIItemsManager : MonoBehaviour {
 	/// Orientation is read first to pick the portrait or landscape pose pair; snapping to pre-enter
 	/// before animating makes entry always start from the same pose.
 	/// </summary>
-	public virtual void BeginEntry( System.Action pAction){
+	public virtual void BeginEntry( System.Action pAction = null){
 		CheckScreenOrientation ();
 		if (mGUIOrientation == eGUIOrientation.Portrait) {
 			LoadAnimationStatetype(eAnimatedStateType.PTPreEnter);

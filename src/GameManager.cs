@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using ir.alsavia.lib.Unity.Scripts;
 
 public class GameManager : MonoBehaviour
 {

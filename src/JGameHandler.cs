@@ -18,6 +18,7 @@ public class JGameHandler : MonoBehaviour {
         MainScene,
         NormalScene,
         FentaNorScene,
+        MQuickplayScene, OScene, LocalArcade, JGame_Tournaments, Arcade,
     }
     public GameMode _GameModeObj;
 	

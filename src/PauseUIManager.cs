@@ -88,7 +88,7 @@ public class PauseUIManager : GuiItemsManagerExtended
 
                 if (mbIsArcadeMode == true)
                 {
-                    LoadNewScreen("QuickPlayGameply", "MainMenu", UIHandler.Instance.MainScreenManager);
+                    LoadNewScreen("QuickPlayGameplay", "MainMenu", UIHandler.Instance.MainScreenManager);
                 }
                 else if (mbIsOnlineMultiPlayer == false)
                 {

@@ -694,7 +694,7 @@ public class PlayerProfilerHandler : MonoBehaviour
         savePlayerProfileJson.AddField("CurrentProgressionValue", _playerProfile.CurrentProgressionValue);
         savePlayerProfileJson.AddField("IncreamentFactor", _playerProfile.IncreamentFactor);
         savePlayerProfileJson.AddField("TablesUnlockedStatus", _playerProfile.TablesUnlockedStatus);
-        savePlayerProfileJson.AddField("AchievementProfile", _playerProfile.AchievementUnlockedStatus);
+        savePlayerProfileJson.AddField("AchievementUnlockedStatus", _playerProfile.AchievementUnlockedStatus);
         savePlayerProfileJson.AddField("TutorialStatus", _playerProfile.TutorialStatus);
         savePlayerProfileJson.AddField("OnlineTutorialStatus", _playerProfile.OnlineTutorialStatus);
         savePlayerProfileJson.AddField("ChallengesTutorialStatus", _playerProfile.ChallengesTutorialStatus);

@@ -2,6 +2,7 @@ using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
 using Object = System.Object;
+using ir.alsavia.lib.Unity.Scripts;
 
 public class PlayersController : PlayersDataHandler
 {

@@ -91,7 +91,7 @@ public class PongBallHandler : MonoBehaviour
 			other.GetComponent<Collider>().enabled = false;
 			Destroy(other.transform.parent.gameObject, 0.8f);
             
-            if (mPowerupsRef._PowerUpType[0] != PowerupTypes.Null)
+            if (mPowerupsRef._PowerUpType[0] != ePowerupType.None)
             {
                 CheckPowerupStatus(other.transform.parent.name);
             }

@@ -9,6 +9,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using ir.alsavia.lib.Unity.Scripts;
 
 public class UIHandler : GuiItemsManagerExtended{
 	
