@@ -60,7 +60,8 @@ namespace Example
             S("MessagesScreen", typeof(MessagesUIManager), "ProfileButton FreeCoinsBut AddCoinsBut BackBut"),
         };
 
-        // Extra set-up of a screen's prefab, by screen name, run before its fields are filled.
+        // Extra set-up of a screen's prefab, by screen name (Screens.Setup[name] = ...), run before its
+        // manager is added and its fields are filled.
         public static readonly Dictionary<string, Action<GameObject>> Setup = new Dictionary<string, Action<GameObject>>();
 
         static Tuple<string, Type, string> S(string name, Type manager, string buttons)
