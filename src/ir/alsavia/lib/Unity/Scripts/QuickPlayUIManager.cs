@@ -462,7 +462,7 @@ namespace ir.alsavia.lib.Unity.Scripts {
 				
 				case "RearrangeBut": 
 					if (mNoOfRackingsUsed == 0) {
-						if (JGameHandler.Instance._GameModeObj == JGameHandler.GameMode.Arcade)
+						if (JGameHandler.Instance._GameModeObj == JGameHandler.GameMode.NormalScene)
 						{
 							LoadNewScreen((string)(null), "OutOfResuffleScreen", UIHandler.Instance.PopUpScreenManager);
 							_ScreenManager.DisableInput ();
