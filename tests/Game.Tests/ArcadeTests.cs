@@ -160,6 +160,11 @@ namespace Game.Tests
                 Assert.Equal(Rack._SixCupFormations[i], Rack._Cups[i].transform.localPosition);
             }
             Assert.Equal(0, Host.ErrorCount);
+
+            // The count the next launch starts with.
+            s.Do("quit");
+            new Session(s.Prefs).Do("wait 1");
+            Assert.Equal(System.Math.Max(shuffles - 1, 0), Session.Profile.ShuffleCount);
         }
 
         [Theory]

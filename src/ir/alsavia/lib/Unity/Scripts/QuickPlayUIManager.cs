@@ -305,7 +305,7 @@ namespace ir.alsavia.lib.Unity.Scripts {
 		void Update() {
 			PlayerProfilerHandler _ProfileRef = GameManager._instance._PlayerProfilerHandlerRef;
 
-			if(JGameHandler.Instance._GameModeObj == JGameHandler.GameMode.Arcade)
+			if(JGameHandler.Instance._GameModeObj == JGameHandler.GameMode.NormalScene)
 			{
 				PlayerPrefs.SetInt ("JShufflCount", _ProfileRef.PlayerShuffleCount);
 			}
