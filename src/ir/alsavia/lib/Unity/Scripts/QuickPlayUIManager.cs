@@ -305,7 +305,7 @@ namespace ir.alsavia.lib.Unity.Scripts {
 		void Update() {
 			PlayerProfilerHandler _ProfileRef = GameManager._instance._PlayerProfilerHandlerRef;
 
-			if(JGameHandler.Instance._GameModeObj == JGameHandler.GameMode.Arcade)
+			if(JGameHandler.Instance._GameModeObj == JGameHandler.GameMode.NormalScene)
 			{
 				PlayerPrefs.SetInt ("JShufflCount", _ProfileRef.PlayerShuffleCount);
 			}
@@ -462,7 +462,7 @@ namespace ir.alsavia.lib.Unity.Scripts {
 				
 				case "RearrangeBut": 
 					if (mNoOfRackingsUsed == 0) {
-						if (JGameHandler.Instance._GameModeObj == JGameHandler.GameMode.Arcade)
+						if (JGameHandler.Instance._GameModeObj == JGameHandler.GameMode.NormalScene)
 						{
 							LoadNewScreen((string)(null), "OutOfResuffleScreen", UIHandler.Instance.PopUpScreenManager);
 							_ScreenManager.DisableInput ();
