@@ -16,6 +16,7 @@ namespace Example
         {
             S("Loading", typeof(LoadingUIManager), ""),
             S("MainMenu", typeof(MainMenuUIManager), "AddCoinsBut FreeCoinsBut MessageBut ProfileButton QuickPlayBut PlayWinCashBut Play1On1But PlayWithFriendsBut SettingsBut ShopBut GameCenterBut AchievementBut RemoveAddsBut TutorialBut DailyBonus ReturnToMenu"),
+            S("MainMenu2", typeof(MainMenuUIManager), "AddCoinsBut FreeCoinsBut MessageBut ProfileButton QuickPlayBut PlayWinCashBut Play1On1But PlayWithFriendsBut SettingsBut ShopBut GameCenterBut AchievementBut RemoveAddsBut TutorialBut DailyBonus ReturnToMenu"),
             S("TutorialInfoPopup", typeof(GuiItemsManagerExtended), ""),
             S("ComingSoonScreen", typeof(GuiItemsManagerExtended), ""),
             S("PrePlayPopup", typeof(PrePlayPopupUIManager), "AddCoinsBut FreeCoinsBut MessageBut ProfileButton TablesBut ShuffleBut ContinueBut BackBut WatchVideoBtn"),
@@ -61,7 +62,7 @@ namespace Example
         };
 
         // Extra set-up of a screen's prefab, by screen name (Screens.Setup[name] = ...), run before its
-        // manager is added and its fields are filled.
+        // manager is added (unless the set-up adds it, to set its inspector values) and its fields are filled.
         public static readonly Dictionary<string, Action<GameObject>> Setup = new Dictionary<string, Action<GameObject>>();
 
         static Tuple<string, Type, string> S(string name, Type manager, string buttons)
@@ -87,7 +88,10 @@ namespace Example
                 {
                     setup(root);
                 }
-                root.AddComponent(s.Item2);
+                if (root.GetComponent<GUIItemsManager>() == null)
+                {
+                    root.AddComponent(s.Item2);
+                }
                 Inspector.Fill(root);
                 prefabs.Add(root);
             }

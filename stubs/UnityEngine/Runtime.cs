@@ -582,8 +582,7 @@ namespace UnityEngine
                 Array n = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
                 for (int i = 0; i < a.Length; i++)
                 {
-                    object e = a.GetValue(i);
-                    n.SetValue(e is Object ? Remap(e, map) : e, i);
+                    n.SetValue(Remap(a.GetValue(i), map), i);
                 }
                 return n;
             }
@@ -591,13 +590,23 @@ namespace UnityEngine
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
                 IList n = (IList)Activator.CreateInstance(type);
-                foreach (object e in (IList)v) n.Add(e is Object ? Remap(e, map) : e);
+                foreach (object e in (IList)v) n.Add(Remap(e, map));
                 return n;
             }
             Events.UnityEventBase ev = v as Events.UnityEventBase;
             if (ev != null) return ev.Copy();
             AnimationCurve curve = v as AnimationCurve;
             if (curve != null) return new AnimationCurve(curve.keys);
+            if (type.IsClass && type.Assembly != typeof(object).Assembly && type.IsDefined(typeof(SerializableAttribute), false) && !(v is Delegate))
+            {
+                // A [Serializable] class is serialized into the clone: a copy, its references remapped.
+                object copy = RuntimeHelpers.GetUninitializedObject(type);
+                for (Type t = type; t != typeof(object); t = t.BaseType)
+                {
+                    foreach (FieldInfo f in t.GetFields(Declared)) f.SetValue(copy, Remap(f.GetValue(v), map));
+                }
+                return copy;
+            }
             return v;
         }
 

@@ -1,8 +1,9 @@
 /*
  * The engine's hook for the action library: CActionSet puts this on a GameObject of its own and
- * hands it the sets it starts. Its Update advances the running sets once a frame by the real time
+ * hands it the sets it starts. Its LateUpdate advances the running sets once a frame by the real time
  * since the last frame (Time.realtimeSinceStartup), so screens still animate while Time.timeScale
- * is 0 (the pause screens set it) or 0.8.
+ * is 0 (the pause screens set it) or 0.8; a screen that finishes its exit there is gone before the
+ * next Updates, which read the screen managers' lists.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -34,7 +35,7 @@ namespace TorlaDex.CAction
             mRunningSets.Remove(pSet);
         }
 
-        void Update()
+        void LateUpdate()
         {
             float lfTime = Time.realtimeSinceStartup;
             float lfDeltaTime = lfTime - mfLastTime;
