@@ -31,6 +31,7 @@ public class AchievementData
 		if (!this.mbIsaAchieved)
 		{
 			this.mbIsaAchieved = true;
+			PlayerProfilerHandler.Instance.UpdateAchievementUnlockedStatus(this.miAchievemntId);
 			ExternalInterfaceHandler.Instance.SendRequest
 			(
 				eEXTERNAL_REQ_TYPE.Send_Achievement,
