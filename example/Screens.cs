@@ -16,6 +16,7 @@ namespace Example
         {
             S("Loading", typeof(LoadingUIManager), ""),
             S("MainMenu", typeof(MainMenuUIManager), "AddCoinsBut FreeCoinsBut MessageBut ProfileButton QuickPlayBut PlayWinCashBut Play1On1But PlayWithFriendsBut SettingsBut ShopBut GameCenterBut AchievementBut RemoveAddsBut TutorialBut DailyBonus ReturnToMenu"),
+            S("MainMenu2", typeof(MainMenuUIManager), "AddCoinsBut FreeCoinsBut MessageBut ProfileButton QuickPlayBut PlayWinCashBut Play1On1But PlayWithFriendsBut SettingsBut ShopBut GameCenterBut AchievementBut RemoveAddsBut TutorialBut DailyBonus ReturnToMenu"),
             S("TutorialInfoPopup", typeof(GuiItemsManagerExtended), ""),
             S("ComingSoonScreen", typeof(GuiItemsManagerExtended), ""),
             S("PrePlayPopup", typeof(PrePlayPopupUIManager), "AddCoinsBut FreeCoinsBut MessageBut ProfileButton TablesBut ShuffleBut ContinueBut BackBut WatchVideoBtn"),
