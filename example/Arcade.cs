@@ -78,15 +78,6 @@ namespace Example
             Inspector.Child(countDown.transform, "Bar", typeof(Image));
             ((BouncyShotActionsHandler)Inspector.Scene[typeof(BouncyShotActionsHandler)])._CountDownText = countDown;
 
-            // The achievements a bounce shot and a score of 500 send (Menus.cs sets the same 15).
-            List<AchievementData> achievements = new List<AchievementData>();
-            for (int i = 0; i < 15; i++)
-            {
-                achievements.Add(new AchievementData());
-                Set(achievements[i], "miAchievemntId", i);
-            }
-            Set(Inspector.Scene[typeof(AchievementHandler)], "mAchievements", achievements);
-
             Screens.Setup["QuickPlayGameplay"] = QuickPlayScreen;
             Screens.Setup["TutorialGameplay"] = TutorialScreen;
             Screens.Setup["ReviveOutOfTimeScreen"] = root =>
