@@ -18,7 +18,7 @@ public class JGameHandler : MonoBehaviour {
         MainScene,
         NormalScene,
         FentaNorScene,
-        MQuickplayScene, OScene, LocalArcade, JGame_Tournaments, Arcade,
+        MQuickplayScene, OScene, LocalArcade, JGame_Tournaments,
     }
     public GameMode _GameModeObj;
 	
