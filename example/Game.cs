@@ -154,8 +154,16 @@ namespace Example
             return ball == null ? null : ball.gameObject;
         }
 
+        // "Parent/Child" names a child of the object named Parent (a cup of one of two racks).
         static GameObject Find(string name)
         {
+            int slash = name.IndexOf('/');
+            if (slash > 0)
+            {
+                GameObject parent = Find(name.Substring(0, slash));
+                Transform child = parent == null ? null : parent.transform.Find(name.Substring(slash + 1));
+                return child == null ? null : child.gameObject;
+            }
             return Host.GameObjects.LastOrDefault(g => g.name == name && g.activeInHierarchy);
         }
 

@@ -61,7 +61,8 @@ namespace Example
         };
 
         // Extra set-up of a screen's prefab, by screen name (Screens.Setup[name] = ...), run before its
-        // manager is added and its fields are filled.
+        // manager is added and its fields are filled; a set-up that adds the manager itself (to set
+        // its fields first) keeps it.
         public static readonly Dictionary<string, Action<GameObject>> Setup = new Dictionary<string, Action<GameObject>>();
 
         static Tuple<string, Type, string> S(string name, Type manager, string buttons)
@@ -87,7 +88,10 @@ namespace Example
                 {
                     setup(root);
                 }
-                root.AddComponent(s.Item2);
+                if (root.GetComponent<GUIItemsManager>() == null)
+                {
+                    root.AddComponent(s.Item2);
+                }
                 Inspector.Fill(root);
                 prefabs.Add(root);
             }

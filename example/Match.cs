@@ -1,0 +1,230 @@
+// The match jobs' part of the menu scene: the challenge ladder's computer players, entry fees
+// and XP, the 1-on-1 rooms, the opponent names and recorded throws from Resources, the
+// opponent search scroller, the turn timer, and the screens' scroll views.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static partial class Scenes
+    {
+        static partial void MatchSetup(GameManager manager)
+        {
+            if (!Inspector.Scene.ContainsKey(typeof(InputControl)))
+            {
+                MatchTable();
+                // Seconds from a throw to the next turn (the challenges set their own).
+                manager._fControlActivateTimer = 1.25f;
+            }
+            // The AI's sure shots fly to the cup in an arc: up 0.3, down 0.55 to the cup's top.
+            InputControl input = (InputControl)Inspector.Scene[typeof(InputControl)];
+            if (typeof(InputControl).GetField("_AnimationCurveDirY", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(input) == null)
+            {
+                Set(input, "_AnimationCurveDirY", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 0.3f), new Keyframe(0.9f, 0.1f), new Keyframe(1f, -0.55f)));
+            }
+            // A match's end unlocks achievements: 15 of them, ids 0..14 (the menus' part sets its own).
+            AchievementHandler achievements = (AchievementHandler)Inspector.Scene[typeof(AchievementHandler)];
+            if (achievements.Achievements == null || achievements.Achievements.Count == 0)
+            {
+                List<AchievementData> list = new List<AchievementData>();
+                for (int i = 0; i < 15; i++)
+                {
+                    list.Add(new AchievementData());
+                    Set(list[i], "miAchievemntId", i);
+                }
+                Set(achievements, "mAchievements", list);
+            }
+            AIController ai = (AIController)Inspector.Scene[typeof(AIController)];
+            ai._AIPlayersData = new AIData[15];
+            for (int i = 0; i < ai._AIPlayersData.Length; i++)
+            {
+                // The ladder gets harder: accuracy 30% .. 100%, one level up every AI.
+                ai._AIPlayersData[i] = new AIData { _sName = "AI " + (i + 1), _LevelNo = i + 1, _AIId = i, _iAccuracy = 30 + 5 * i,
+                    _WinningRating = 10, _LossRating = 5, _WinningXP = 75, _TargetWins = 1, _Rebuttals = i / 5 };
+            }
+            ai.OpponentNames = (TextAsset)Resources.Load("OpponentNames");
+            // One file of recorded throws for each of three accuracy levels: Samples/30, /40, /50.
+            Set(Inspector.Scene[typeof(PlayerSamples)], "mFilesCount", new[] { 2, 2, 2 });
+
+            Screens.Setup["Challenges"] = root =>
+            {
+                ChallengesUIMAnager challenges = root.AddComponent<ChallengesUIMAnager>();
+                int[] fees = new int[15];
+                float[] xp = new float[15];
+                for (int i = 0; i < fees.Length; i++)
+                {
+                    fees[i] = i * 100;
+                    xp[i] = 75f;
+                }
+                Set(challenges, "_EntryCoins", fees);
+                Set(challenges, "_xp", xp);
+                ScrollSnap snap = RoomsScrollView(root.transform, 15);
+                Set(challenges, "_scrollRef", snap);
+                Set(challenges, "_scrollBarRef", snap.GetComponent<ScrollRect>().horizontalScrollbar);
+            };
+            foreach (string field in new[] { "_BGs", "_InfoImg", "_PlayerBGs", "_PlayerImgs", "_PlayerNameBGs", "_PlayerNameTexts", "_RoomInfoText", "_EntryCoinsText", "_Dots" })
+            {
+                Inspector.Counts["ChallengesUIMAnager." + field] = 15;
+            }
+
+            Screens.Setup["Play1On1Screen"] = root =>
+            {
+                Play1on1UIManager rooms = root.AddComponent<Play1on1UIManager>();
+                // RoomInfo is internal to the game's assembly: made as the serializer makes it.
+                Type roomType = typeof(Play1on1UIManager).Assembly.GetType("RoomInfo");
+                int[] fees = { 100, 200, 300, 500, 750, 1000, 1500, 2000, 3000, 5000 };
+                Array info = Array.CreateInstance(roomType, fees.Length);
+                for (int i = 0; i < fees.Length; i++)
+                {
+                    object room = Activator.CreateInstance(roomType, true);
+                    Set(room, "EntryCoins", fees[i]);
+                    // Chances of the recorded players' accuracy levels 30, 40, 50.
+                    Set(room, "Accuracy", i < 3 ? new[] { 1, 0, 0 } : i < 6 ? new[] { 0, 1, 0 } : new[] { 0, 0, 1 });
+                    info.SetValue(room, i);
+                }
+                Set(rooms, "_RoomInfo", info);
+                ScrollSnap snap = RoomsScrollView(root.transform, 10);
+                Set(rooms, "_scrollRef", snap);
+                Set(rooms, "_scrollBarRef", snap.GetComponent<ScrollRect>().horizontalScrollbar);
+            };
+
+            Screens.Setup["OpponentSelectionScreen"] = root =>
+            {
+                OpponentSelectionUIManager search = root.AddComponent<OpponentSelectionUIManager>();
+                Set(search, "_TimeLimitToFindFriend", 6f);
+                // The column of faces that rolls by while the opponent is looked for.
+                OpponentSelectionScroller scroller = Inspector.Child(root.transform, "Scroller").AddComponent<OpponentSelectionScroller>();
+                scroller.speed = 3f;
+                scroller._Images = new GameObject[5];
+                for (int i = 0; i < scroller._Images.Length; i++)
+                {
+                    scroller._Images[i] = Inspector.Child(scroller.transform, "Face" + i, typeof(Image), typeof(SliderMovement));
+                    scroller._Images[i].transform.localPosition = new Vector3(0f, -143.9f * i, 0f);
+                }
+                Set(search, "scrollerRef", scroller);
+            };
+
+            // The loading screen goes at once, so the match screen is up before its racks start.
+            Screens.Setup["Loading"] = root => { root.transform.Find("Panel").GetComponent<GUIAnimator>()._GUIAnimationState = new GUIAnimationState[0]; };
+            Screens.Setup["AIModeGamePlayScreen"] = root =>
+            {
+                // Seconds a side has for its throw.
+                root.AddComponent<MultiPlayerGamePlayManager>()._Timer = 10f;
+            };
+            Screens.Setup["PlayerPopupsScreen"] = root => { root.AddComponent<PlayerPopupsUIManager>()._FPopupLifeTime = 1f; };
+            Screens.Setup["GameOverScreen"] = root =>
+            {
+                GameOverUIManager over = root.AddComponent<GameOverUIManager>();
+                Set(over, "opponentAvilableTime", 10f);
+                // The "play again?" texts sit in speech bubbles that the screen shows and hides.
+                foreach (string side in new[] { "_PlayerPlayAgainText", "_OpponentPlayAgainText" })
+                {
+                    Set(over, side, Inspector.Child(Inspector.Child(root.transform, side + "Bubble").transform, side, typeof(Text)));
+                }
+            };
+        }
+
+        // Only where the arcade's part (Arcade.cs) is missing: the same table, camera, throw points,
+        // ball, rack of ten ("Cup0".."Cup9", each with a trigger "Sphere" 0.085 above the table)
+        // and rooms, in short.
+        static void MatchTable()
+        {
+            Camera camera = (Camera)Inspector.Scene[typeof(Camera)];
+            camera.transform.position = new Vector3(-0.03f, 2.96f, -11.49f);
+            camera.transform.eulerAngles = new Vector3(20f, 0f, 0f);
+            InputControl input = Inspector.Add<InputControl>(new GameObject("InputControl"));
+            input.UserCam = camera;
+            input._TableRef = MatchPoint(input, "Table", new Vector3(0f, 1.8f, -9f));
+            input._tFlickObject = MatchPoint(input, "FlickObject", new Vector3(-0.03f, 2.45f, -10.9f));
+            input._tAIFlickObj = MatchPoint(input, "AIFlickObject", new Vector3(-0.03f, 2.45f, -7.1f));
+            input._tTargetPos = MatchPoint(input, "TargetPos", new Vector3(-0.038f, 1.9f, -7.826f));
+            input._HandRef = MatchPoint(input, "Hand", input._tFlickObject.position);
+            input._HandRef.gameObject.AddComponent<MeshRenderer>();
+            input._ControlPlaneLayer = 1 << 8;
+            input._ControlPlaneScale = new Vector3(3f, 3f, 1f);
+            input._FlickSensitiviey = input._NormalSensitivity = 2f;
+            input._fMaxFlickCutOffLim = input._fMaxNorCutOffLim = 0.5f;
+            input._fMinFlickCutOffLim = input._fMinNorCutOffLim = 0.05f;
+            input._DirCorrectionFactorFlick = input._DirCorrectionFactorNormal = 0.5f;
+            input._CorrectionFactor = 0.5f;
+
+            GameObject ball = Host.CreatePrefab("Ball");
+            Rigidbody body = ball.AddComponent<Rigidbody>();
+            body.isKinematic = true;
+            body.useGravity = false;
+            ball.AddComponent<SphereCollider>().radius = 0.02f;
+            ball.AddComponent<MeshRenderer>();
+            GameObject trail = Inspector.Child(ball.transform, "Trail");
+            trail.SetActive(false);
+            ball.AddComponent<PongBallHandler>()._TrailRenderrer = trail;
+            input._PlayerBall = ball;
+
+            GameObject rack = Host.CreatePrefab("Rack");
+            rack.transform.position = new Vector3(-0.038f, 1.815f, -7.826f);
+            rack.transform.eulerAngles = new Vector3(0f, 180f, 0f);
+            List<GameObject> cups = new List<GameObject>();
+            foreach (Vector3 place in MatchRows(0.13f, 1, 2, 3, 4))
+            {
+                GameObject cup = Inspector.Child(rack.transform, "Cup" + cups.Count);
+                cup.transform.localPosition = place;
+                SphereCollider sphere = Inspector.Child(cup.transform, "Sphere", typeof(SphereCollider)).GetComponent<SphereCollider>();
+                sphere.isTrigger = true;
+                sphere.radius = 0.035f;
+                sphere.transform.localPosition = new Vector3(0f, 0.085f, 0f);
+                cup.AddComponent<CupFinder>()._CupID = cups.Count;
+                cups.Add(cup);
+            }
+            PatternRearrangeController rearrange = rack.AddComponent<PatternRearrangeController>();
+            rearrange._Cups = cups;
+            rearrange._SixCupFormations = MatchRows(0.0866f, 1, 2, 3);
+            rearrange._FourCupFormations = MatchRows(0.0866f, 1, 2, 1);
+            rearrange._ThreeCupsFormations = MatchRows(0.0433f, 1, 2);
+            rearrange._TwoCupsFormations = MatchRows(0.0433f, 1, 1);
+            PatternGeneratior racks = (PatternGeneratior)Inspector.Scene[typeof(PatternGeneratior)];
+            racks._Petterns = new[] { rack };
+            racks._CupsCount = new[] { 10 };
+
+            GameObject room = Host.CreatePrefab("Environment0");
+            Set(room.AddComponent<Environment>(), "_Table", Inspector.Child(room.transform, "Table", typeof(MeshRenderer)).transform);
+            ((EnvironmentSelectionHandler)Inspector.Scene[typeof(EnvironmentSelectionHandler)])._Environments = new[] { room };
+        }
+
+        static Transform MatchPoint(Component owner, string name, Vector3 position)
+        {
+            Transform t = Inspector.Child(owner.transform, name).transform;
+            t.position = position;
+            return t;
+        }
+
+        // Rows of cups 0.1 apart, the first row at local z = front, each next one 0.0866 behind.
+        static Vector3[] MatchRows(float front, params int[] rows)
+        {
+            List<Vector3> cups = new List<Vector3>();
+            for (int r = 0; r < rows.Length; r++)
+            {
+                for (int i = 0; i < rows[r]; i++)
+                {
+                    cups.Add(new Vector3((i - (rows[r] - 1) * 0.5f) * 0.1f, 0f, front - r * 0.0866f));
+                }
+            }
+            return cups.ToArray();
+        }
+
+        // A horizontal scroll view of pages with its scroll bar, snapped page by page.
+        static ScrollSnap RoomsScrollView(Transform parent, int pages)
+        {
+            GameObject view = Inspector.Child(parent, "ScrollView");
+            ScrollRect rect = view.AddComponent<ScrollRect>();
+            rect.content = Inspector.Child(view.transform, "Content").GetComponent<RectTransform>();
+            for (int i = 1; i <= pages; i++)
+            {
+                Inspector.Child(rect.content, "Page" + i);
+            }
+            rect.horizontalScrollbar = Inspector.Child(view.transform, "Scrollbar").AddComponent<Scrollbar>();
+            return view.AddComponent<ScrollSnap>();
+        }
+    }
+}
