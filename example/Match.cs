@@ -64,6 +64,7 @@ namespace Example
                 ScrollSnap snap = RoomsScrollView(root.transform, 15);
                 Set(challenges, "_scrollRef", snap);
                 Set(challenges, "_scrollBarRef", snap.GetComponent<ScrollRect>().horizontalScrollbar);
+                Set(challenges, "PlayButton", ScreenButton(root, "PlayButton"));
             };
             foreach (string field in new[] { "_BGs", "_InfoImg", "_PlayerBGs", "_PlayerImgs", "_PlayerNameBGs", "_PlayerNameTexts", "_RoomInfoText", "_EntryCoinsText", "_Dots" })
             {
@@ -89,6 +90,7 @@ namespace Example
                 ScrollSnap snap = RoomsScrollView(root.transform, 10);
                 Set(rooms, "_scrollRef", snap);
                 Set(rooms, "_scrollBarRef", snap.GetComponent<ScrollRect>().horizontalScrollbar);
+                Set(rooms, "PlayButton", ScreenButton(root, "PlayButton"));
             };
 
             Screens.Setup["OpponentSelectionScreen"] = root =>
@@ -111,14 +113,28 @@ namespace Example
             Screens.Setup["Loading"] = root => { root.transform.Find("Panel").GetComponent<GUIAnimator>()._GUIAnimationState = new GUIAnimationState[0]; };
             Screens.Setup["AIModeGamePlayScreen"] = root =>
             {
-                // Seconds a side has for its throw.
-                root.AddComponent<MultiPlayerGamePlayManager>()._Timer = 10f;
+                // Seconds a side has for its throw; the re-rack button shows when a re-rack is due.
+                MultiPlayerGamePlayManager match = root.AddComponent<MultiPlayerGamePlayManager>();
+                match._Timer = 10f;
+                match._ResetPatternButton = ScreenButton(root, "RearrangeCupsButton");
+            };
+            Screens.Setup["RebuttalSelectionScreen"] = root =>
+            {
+                RebuttulSelectionUIManager rebuttal = root.AddComponent<RebuttulSelectionUIManager>();
+                Set(rebuttal, "_CloseButton", ScreenButton(root, "CloseButton"));
+                Set(rebuttal, "_RebuttalButton", ScreenButton(root, "RebuttalButton"));
+                Set(rebuttal, "_WatchVideoButton", ScreenButton(root, "WatchVideoBut"));
             };
             Screens.Setup["PlayerPopupsScreen"] = root => { root.AddComponent<PlayerPopupsUIManager>()._FPopupLifeTime = 1f; };
             Screens.Setup["GameOverScreen"] = root =>
             {
                 GameOverUIManager over = root.AddComponent<GameOverUIManager>();
                 Set(over, "opponentAvilableTime", 10f);
+                // The buttons show once the coins are counted.
+                Set(over, "_PlayAgainButton", ScreenButton(root, "RematchBut"));
+                Set(over, "_NewMatchButton", ScreenButton(root, "NewMatchBut"));
+                Set(over, "_HomeButton", ScreenButton(root, "HomeBtn"));
+                Set(over, "_ShareButton", ScreenButton(root, "ShareBut"));
                 // The "play again?" texts sit in speech bubbles that the screen shows and hides.
                 foreach (string side in new[] { "_PlayerPlayAgainText", "_OpponentPlayAgainText" })
                 {
@@ -211,6 +227,11 @@ namespace Example
                 }
             }
             return cups.ToArray();
+        }
+
+        static Button ScreenButton(GameObject screen, string name)
+        {
+            return screen.transform.Find(name).GetComponent<Button>();
         }
 
         // A horizontal scroll view of pages with its scroll bar, snapped page by page.

@@ -61,13 +61,6 @@ namespace Game.Tests
             return s;
         }
 
-        static Session OneOnOne(int room)
-        {
-            Session s = new Session().Do("wait 1", "tap Play1On1But", "wait 1", "tap " + room);
-            Until(s, () => Session.IsOpen("AIModeGamePlayScreen"), 30f);
-            return s;
-        }
-
         [Fact]
         public void ChallengeLadderMatchAlternatesWithTheAIAndIsWonByClearingItsCups()
         {
@@ -161,6 +154,8 @@ namespace Game.Tests
                 Assert.Equal(1100, Session.Profile.coins);
                 Assert.Equal(25, Session.Profile.CurrentXPVal);
                 Assert.Equal(0, Session.Profile.WinStreak);
+                s.Do("tap RematchBut", "wait 0.5");
+                Assert.True(Session.IsOpen("NoCoinsScreen"));
                 return;
             }
             Assert.Equal("Rebuttal Successful!", info);
@@ -189,6 +184,11 @@ namespace Game.Tests
 
             Assert.Equal(3000, Session.Profile.coins);
             Assert.Equal(6, Session.Profile.MaxUnlockedAI);
+            s.Do("tap RematchBut", "wait 3");
+            Assert.True(Session.IsOpen("AIModeGamePlayScreen"));
+            Assert.Equal(2500, Session.Profile.coins);
+            Assert.Equal(10, Game._PatternGenerator.GetTotalCups(1));
+            Assert.Equal(0, Host.ErrorCount);
         }
 
         [Fact]
