@@ -23,7 +23,8 @@ namespace Game.Tests
         static bool PlayersThrow()
         {
             return Game._GameState == eGameState.eRunning && Game._TurnToMakeThrow == eTurnToMakeThrow.Player
-                && Game._PlayersDataRef.GetCurrentPlayerID == 0 && Game._InputControllerRef.InputState == geInputState.Idle;
+                && Game._PlayersDataRef.GetCurrentPlayerID == 0 && Game._InputControllerRef.InputState == geInputState.Idle
+                && Game._InputControllerRef.CameraMovement == eCameraMovement.None && !Game._IsPopUpActivated;
         }
 
         // The player's next throw: a swipe up the screen and, for a hit, the ball in the first cup
@@ -32,6 +33,7 @@ namespace Game.Tests
         {
             Until(s, PlayersThrow);
             s.Do("swipe 540 500 540 1100");
+            Assert.NotEqual(geInputState.Idle, Game._InputControllerRef.InputState);
             if (hit)
             {
                 GameObject rack = Host.GameObjects.Last(g => g.name == "PlayerPattern");
