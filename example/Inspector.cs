@@ -1,8 +1,9 @@
 // The host's part of a scene file: what Unity's serializer and the inspector give an object
 // built in code. Serialized fields (public, or [SerializeField]) that nothing set get Unity's
 // defaults (empty strings, new [Serializable] objects, empty lists), and their references get
-// blank placeholders: a child object with the component, a blank sprite, texture or clip, the
-// scene's single component of that type, or the component above it in its own prefab.
+// blank placeholders: the child of the field's name, a new child object with the component, a
+// blank sprite, texture or clip, the scene's single component of that type, or the component
+// above it in its own prefab.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -139,6 +140,12 @@ namespace Example
 
         static Object Placeholder(Component owner, string name, Type type)
         {
+            // A child of that name, such as a screen's button, is what the field points at.
+            Transform named = owner.transform.Find(name);
+            if (named != null && (type == typeof(GameObject) || FindOn(named.gameObject, type) != null))
+            {
+                return type == typeof(GameObject) ? (Object)named.gameObject : FindOn(named.gameObject, type);
+            }
             if (type == typeof(GameObject)) return Child(owner.transform, name);
             if (type == typeof(Transform) || type == typeof(RectTransform)) return Child(owner.transform, name, type).transform;
             if (type == typeof(Sprite)) return Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);

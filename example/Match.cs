@@ -3,7 +3,6 @@
 // opponent search scroller, the turn timer, and the screens' scroll views.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,30 +12,8 @@ namespace Example
     {
         static partial void MatchSetup(GameManager manager)
         {
-            if (!Inspector.Scene.ContainsKey(typeof(InputControl)))
-            {
-                MatchTable();
-                // Seconds from a throw to the next turn (the challenges set their own).
-                manager._fControlActivateTimer = 1.25f;
-            }
             // The AI's sure shots fly to the cup in an arc: up 0.3, down 0.55 to the cup's top.
-            InputControl input = (InputControl)Inspector.Scene[typeof(InputControl)];
-            if (typeof(InputControl).GetField("_AnimationCurveDirY", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(input) == null)
-            {
-                Set(input, "_AnimationCurveDirY", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 0.3f), new Keyframe(0.9f, 0.1f), new Keyframe(1f, -0.55f)));
-            }
-            // A match's end unlocks achievements: 15 of them, ids 0..14 (the menus' part sets its own).
-            AchievementHandler achievements = (AchievementHandler)Inspector.Scene[typeof(AchievementHandler)];
-            if (achievements.Achievements == null || achievements.Achievements.Count == 0)
-            {
-                List<AchievementData> list = new List<AchievementData>();
-                for (int i = 0; i < 15; i++)
-                {
-                    list.Add(new AchievementData());
-                    Set(list[i], "miAchievemntId", i);
-                }
-                Set(achievements, "mAchievements", list);
-            }
+            Set(Inspector.Scene[typeof(InputControl)], "_AnimationCurveDirY", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 0.3f), new Keyframe(0.9f, 0.1f), new Keyframe(1f, -0.55f)));
             AIController ai = (AIController)Inspector.Scene[typeof(AIController)];
             ai._AIPlayersData = new AIData[15];
             for (int i = 0; i < ai._AIPlayersData.Length; i++)
@@ -64,7 +41,6 @@ namespace Example
                 ScrollSnap snap = RoomsScrollView(root.transform, 15);
                 Set(challenges, "_scrollRef", snap);
                 Set(challenges, "_scrollBarRef", snap.GetComponent<ScrollRect>().horizontalScrollbar);
-                Set(challenges, "PlayButton", ScreenButton(root, "PlayButton"));
             };
             foreach (string field in new[] { "_BGs", "_InfoImg", "_PlayerBGs", "_PlayerImgs", "_PlayerNameBGs", "_PlayerNameTexts", "_RoomInfoText", "_EntryCoinsText", "_Dots" })
             {
@@ -90,7 +66,6 @@ namespace Example
                 ScrollSnap snap = RoomsScrollView(root.transform, 10);
                 Set(rooms, "_scrollRef", snap);
                 Set(rooms, "_scrollBarRef", snap.GetComponent<ScrollRect>().horizontalScrollbar);
-                Set(rooms, "PlayButton", ScreenButton(root, "PlayButton"));
             };
 
             Screens.Setup["OpponentSelectionScreen"] = root =>
@@ -141,92 +116,6 @@ namespace Example
                     Set(over, side, Inspector.Child(Inspector.Child(root.transform, side + "Bubble").transform, side, typeof(Text)));
                 }
             };
-        }
-
-        // Only where the arcade's part (Arcade.cs) is missing: the same table, camera, throw points,
-        // ball, rack of ten ("Cup0".."Cup9", each with a trigger "Sphere" 0.085 above the table)
-        // and rooms, in short.
-        static void MatchTable()
-        {
-            Camera camera = (Camera)Inspector.Scene[typeof(Camera)];
-            camera.transform.position = new Vector3(-0.03f, 2.96f, -11.49f);
-            camera.transform.eulerAngles = new Vector3(20f, 0f, 0f);
-            InputControl input = Inspector.Add<InputControl>(new GameObject("InputControl"));
-            input.UserCam = camera;
-            input._TableRef = MatchPoint(input, "Table", new Vector3(0f, 1.8f, -9f));
-            input._tFlickObject = MatchPoint(input, "FlickObject", new Vector3(-0.03f, 2.45f, -10.9f));
-            input._tAIFlickObj = MatchPoint(input, "AIFlickObject", new Vector3(-0.03f, 2.45f, -7.1f));
-            input._tTargetPos = MatchPoint(input, "TargetPos", new Vector3(-0.038f, 1.9f, -7.826f));
-            input._HandRef = MatchPoint(input, "Hand", input._tFlickObject.position);
-            input._HandRef.gameObject.AddComponent<MeshRenderer>();
-            input._ControlPlaneLayer = 1 << 8;
-            input._ControlPlaneScale = new Vector3(3f, 3f, 1f);
-            input._FlickSensitiviey = input._NormalSensitivity = 2f;
-            input._fMaxFlickCutOffLim = input._fMaxNorCutOffLim = 0.5f;
-            input._fMinFlickCutOffLim = input._fMinNorCutOffLim = 0.05f;
-            input._DirCorrectionFactorFlick = input._DirCorrectionFactorNormal = 0.5f;
-            input._CorrectionFactor = 0.5f;
-
-            GameObject ball = Host.CreatePrefab("Ball");
-            Rigidbody body = ball.AddComponent<Rigidbody>();
-            body.isKinematic = true;
-            body.useGravity = false;
-            ball.AddComponent<SphereCollider>().radius = 0.02f;
-            ball.AddComponent<MeshRenderer>();
-            GameObject trail = Inspector.Child(ball.transform, "Trail");
-            trail.SetActive(false);
-            ball.AddComponent<PongBallHandler>()._TrailRenderrer = trail;
-            input._PlayerBall = ball;
-
-            GameObject rack = Host.CreatePrefab("Rack");
-            rack.transform.position = new Vector3(-0.038f, 1.815f, -7.826f);
-            rack.transform.eulerAngles = new Vector3(0f, 180f, 0f);
-            List<GameObject> cups = new List<GameObject>();
-            foreach (Vector3 place in MatchRows(0.13f, 1, 2, 3, 4))
-            {
-                GameObject cup = Inspector.Child(rack.transform, "Cup" + cups.Count);
-                cup.transform.localPosition = place;
-                SphereCollider sphere = Inspector.Child(cup.transform, "Sphere", typeof(SphereCollider)).GetComponent<SphereCollider>();
-                sphere.isTrigger = true;
-                sphere.radius = 0.035f;
-                sphere.transform.localPosition = new Vector3(0f, 0.085f, 0f);
-                cup.AddComponent<CupFinder>()._CupID = cups.Count;
-                cups.Add(cup);
-            }
-            PatternRearrangeController rearrange = rack.AddComponent<PatternRearrangeController>();
-            rearrange._Cups = cups;
-            rearrange._SixCupFormations = MatchRows(0.0866f, 1, 2, 3);
-            rearrange._FourCupFormations = MatchRows(0.0866f, 1, 2, 1);
-            rearrange._ThreeCupsFormations = MatchRows(0.0433f, 1, 2);
-            rearrange._TwoCupsFormations = MatchRows(0.0433f, 1, 1);
-            PatternGeneratior racks = (PatternGeneratior)Inspector.Scene[typeof(PatternGeneratior)];
-            racks._Petterns = new[] { rack };
-            racks._CupsCount = new[] { 10 };
-
-            GameObject room = Host.CreatePrefab("Environment0");
-            Set(room.AddComponent<Environment>(), "_Table", Inspector.Child(room.transform, "Table", typeof(MeshRenderer)).transform);
-            ((EnvironmentSelectionHandler)Inspector.Scene[typeof(EnvironmentSelectionHandler)])._Environments = new[] { room };
-        }
-
-        static Transform MatchPoint(Component owner, string name, Vector3 position)
-        {
-            Transform t = Inspector.Child(owner.transform, name).transform;
-            t.position = position;
-            return t;
-        }
-
-        // Rows of cups 0.1 apart, the first row at local z = front, each next one 0.0866 behind.
-        static Vector3[] MatchRows(float front, params int[] rows)
-        {
-            List<Vector3> cups = new List<Vector3>();
-            for (int r = 0; r < rows.Length; r++)
-            {
-                for (int i = 0; i < rows[r]; i++)
-                {
-                    cups.Add(new Vector3((i - (rows[r] - 1) * 0.5f) * 0.1f, 0f, front - r * 0.0866f));
-                }
-            }
-            return cups.ToArray();
         }
 
         static Button ScreenButton(GameObject screen, string name)
