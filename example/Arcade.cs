@@ -198,8 +198,8 @@ namespace Example
             Set(quickPlay, "_BeerProgressBar", bar);
             Set(quickPlay, "_ScoreText", AnimatedText(root, "_ScoreText"));
             Set(quickPlay, "mScoreMultiplierText", AnimatedText(root, "mScoreMultiplierText"));
-            Set(quickPlay, "_RearrangeCupsButton", root.transform.Find("RearrangeBut").GetComponent<Button>());
-            Set(quickPlay, "_PauseButton", root.transform.Find("PauseBut").GetComponent<Button>());
+            Set(quickPlay, "_RearrangeCupsButton", ScreenButton(root, "RearrangeBut"));
+            Set(quickPlay, "_PauseButton", ScreenButton(root, "PauseBut"));
         }
 
         static Text AnimatedText(GameObject root, string name)

@@ -203,7 +203,7 @@ namespace Example
 
         void Call(string objectName, string method, string arg)
         {
-            GameObject go = Host.GameObjects.LastOrDefault(g => g.name == objectName && g.activeInHierarchy);
+            GameObject go = Find(objectName);
             foreach (MonoBehaviour mb in go == null ? new MonoBehaviour[0] : go.GetComponentsInChildren<MonoBehaviour>().Where(m => m.gameObject == go))
             {
                 MethodInfo m = mb.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));

@@ -87,7 +87,7 @@ namespace Example
 
         static bool Serialized(FieldInfo f)
         {
-            if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType))
+            if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType))
             {
                 return false;
             }

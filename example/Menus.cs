@@ -27,7 +27,7 @@ namespace Example
             Screens.Setup["ShopTablesScreen"] = root => Set(root.AddComponent<ShopTableUiManager>(), "_TableUnlockCosts", new[] { 0, 500, 1000, 1500, 2000, 2500, 3000, 4000, 5000, 6000 });
             Screens.Setup["ShopCoinScreen"] = ShopCoins;
             // The free coins' claim button is the one the screen greys out until the hour is over.
-            Screens.Setup["FreeCashScreen"] = root => Set(root.AddComponent<FreeCashGUIManager>(), "_FreeCoins", root.transform.Find("FreeCoins").GetComponent<Button>());
+            Screens.Setup["FreeCashScreen"] = root => Set(root.AddComponent<FreeCashGUIManager>(), "_FreeCoins", ScreenButton(root, "FreeCoins"));
             Screens.Setup["DailyRewardsWin"] = DailyBonusDays;
             Screens.Setup["MainMenu"] = SceneHandle;
             Screens.Setup["MainMenu2"] = SceneHandle;
