@@ -20,15 +20,14 @@ namespace Example
             mOut = output;
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-            // InternetConnectivityHandler polls an address of the internet: a closed port on this
-            // machine answers for it, unless a proxy is set.
-            foreach (string proxy in new[] { "HTTP_PROXY", "HTTPS_PROXY" })
+            // InternetConnectivityHandler polls an address of the internet: this process sends it to a
+            // closed port on this machine instead (set here, not in the shell, so restores still work).
+            foreach (string proxy in new[] { "http_proxy", "https_proxy", "HTTP_PROXY", "HTTPS_PROXY" })
             {
-                if (string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable(proxy)))
-                {
-                    System.Environment.SetEnvironmentVariable(proxy, "http://127.0.0.1:9");
-                }
+                System.Environment.SetEnvironmentVariable(proxy, "http://127.0.0.1:9");
             }
+            System.Environment.SetEnvironmentVariable("no_proxy", null);
+            System.Environment.SetEnvironmentVariable("NO_PROXY", null);
             if (prefsPath != null)
             {
                 Host.PrefsPath = prefsPath;
