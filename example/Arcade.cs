@@ -88,6 +88,7 @@ namespace Example
                 Set(revive, "mCostForBonusCoins", 100);
                 Set(revive, "mCountDownTime", 10);
             };
+            Screens.Setup["QuickPlayGameOver"] = QuickPlayGameOverButtons;
             Screens.Setup["OutOfResuffleScreen"] = root => Set(root.AddComponent<OutOfResuffleUIManager>(), "mCostForExtraSuffle", 100);
         }
 
@@ -187,11 +188,8 @@ namespace Example
         static void QuickPlayScreen(GameObject root)
         {
             Image bar = Inspector.Child(root.transform, "BeerProgressBar", typeof(Image)).GetComponent<Image>();
-            BeerMeterController meter = root.AddComponent<BeerMeterController>();
-            meter._BeerRange = 10;
-            meter._MovingAxis = eMovingAxis.None;
+            BeerMeterController meter = BeerMeter(root);
             meter._P1BeerProgressBar = meter._ArcadeBeerProgresBar = bar;
-            Set(meter, "_IDecreaseFactor", 1f);
             QuickPlayUIManager quickPlay = root.AddComponent<QuickPlayUIManager>();
             Set(quickPlay, "_fTargetTime", 30f);
             Set(quickPlay, "mFireModeTime", 10f);
@@ -200,6 +198,18 @@ namespace Example
             Set(quickPlay, "mScoreMultiplierText", AnimatedText(root, "mScoreMultiplierText"));
             Set(quickPlay, "_RearrangeCupsButton", ScreenButton(root, "RearrangeBut"));
             Set(quickPlay, "_PauseButton", ScreenButton(root, "PauseBut"));
+        }
+
+        // The end buttons that LayoutScript picks by scene mode: the tournament's own retry button,
+        // a second "RestartBut", or home, restart and share.
+        static void QuickPlayGameOverButtons(GameObject root)
+        {
+            LayoutScript layout = root.AddComponent<LayoutScript>();
+            layout.HomeButton = root.transform.Find("HomeBut").gameObject;
+            layout.Restart = root.transform.Find("RestartBut").gameObject;
+            layout.GameCenter = root.transform.Find("GameCenterBut").gameObject;
+            layout.ShareButton = root.transform.Find("ShareBut").gameObject;
+            layout.NewRetry = Inspector.Child(root.transform, "RestartBut", typeof(Image), typeof(Button), typeof(GUIItemButton));
         }
 
         static Text AnimatedText(GameObject root, string name)

@@ -88,10 +88,12 @@ namespace Example
             Screens.Setup["Loading"] = root => { root.transform.Find("Panel").GetComponent<GUIAnimator>()._GUIAnimationState = new GUIAnimationState[0]; };
             Screens.Setup["AIModeGamePlayScreen"] = root =>
             {
-                // Seconds a side has for its throw; the re-rack button shows when a re-rack is due.
+                // Seconds a side has for its throw; the re-rack button shows when a re-rack is due; the
+                // screen's beer meter is set as the scene's others are.
                 MultiPlayerGamePlayManager match = root.AddComponent<MultiPlayerGamePlayManager>();
                 match._Timer = 10f;
                 match._ResetPatternButton = ScreenButton(root, "RearrangeCupsButton");
+                match._BeerMeterController = BeerMeter(Inspector.Child(root.transform, "BeerMeter"));
             };
             Screens.Setup["RebuttalSelectionScreen"] = root =>
             {

@@ -23,6 +23,8 @@ public class AreYouSureScript : MonoBehaviour {
 
     public void YesClicked()
     {
+        // Saves before LoadLevel replaces the current scene.
+        PlayerProfilerHandler.Instance.SavePlayerInfo();
         Application.LoadLevel("MainMenuScene");
     }
 

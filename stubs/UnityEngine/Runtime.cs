@@ -257,6 +257,9 @@ namespace UnityEngine
             if (on && !mb.m_EnableSent)
             {
                 mb.m_EnableSent = true;
+                // A behaviour joins the update order when it is enabled: the last enabled updates last.
+                s_Behaviours.Remove(mb);
+                s_Behaviours.Add(mb);
                 Send(mb, "OnEnable");
             }
             else if (!on && mb.m_EnableSent)

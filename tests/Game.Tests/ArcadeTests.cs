@@ -118,6 +118,43 @@ namespace Game.Tests
             Assert.Equal(0, Host.ErrorCount);
         }
 
+        // Home from the game over goes by the pre-play popup, whose back button asks to leave: the
+        // back key says no; yes saves the profile and loads the menu scene again.
+        [Fact]
+        public void HomeAfterARoundAsksBeforeLeavingAndKeepsTheBestScore()
+        {
+            Session s = Round().Do(Throws("0")).Do("wait 35", "tap CloseButton", "wait 1");
+            GUIItemsManager over = Example.Game.OpenScreens().First(x => x.name == "QuickPlayGameOver");
+            Assert.Single(over.GetComponentsInChildren<GUIItem>(), b => b.name == "RestartBut");
+            s.Do("tap HomeBut", "wait 1", "tap BackBut");
+            GameObject panel = GameMangerHandle.Instance.AreYouSureScreen;
+            Assert.True(panel.activeSelf);
+
+            s.Do("key Escape", "wait 0.5");
+            Assert.False(panel.activeSelf);
+            Assert.True(Session.IsOpen("PrePlayPopup"));
+
+            s.Do("tap BackBut", "call AreYouSureScreen YesClicked", "wait 2");
+            Assert.True(Session.IsOpen("MainMenu"));
+            Assert.Equal(10, Session.Profile.ArcadeBestScore);
+            Assert.Equal(0, Host.ErrorCount);
+        }
+
+        // In the tournament scene the round's end offers only its own retry button.
+        [Fact]
+        public void TournamentRoundEndsWithOnlyItsRetryButton()
+        {
+            Session s = new Session().Do("wait 1", "call ThisSceneHandle TournamentClicked", "wait 1",
+                "tap QuickPlayBut", "wait 0.5", "tap ContinueBut", "wait 45");
+            Assert.True(Session.IsOpen("QuickPlayGameOver"));
+
+            s.Do("tap HomeBut", "tap ShareBut", "tap RestartBut", "wait 1");
+            Assert.Contains("no button HomeBut", s.Output.ToString());
+            Assert.Contains("no button ShareBut", s.Output.ToString());
+            Assert.True(Session.IsOpen("QuickPlayGameplay"));
+            Assert.Equal(0, Host.ErrorCount);
+        }
+
         [Fact]
         public void TimeUpOffersARevivePaidInCoinsNotByTheVideoStandIn()
         {

@@ -261,6 +261,8 @@ namespace Game.Tests
                 Assert.Equal(hits < 3 ? 1 : 0, Game._PlayersDataRef.GetCurrentPlayerID);
             }
             Assert.True(PlayersThrow());
+            // Each hit fills a tenth of a beer meter.
+            Assert.All(new[] { Side(0), Side(1) }, p => Assert.InRange(p._CurrentBeerLevel, 0f, 1f));
         }
 
         // Challenge mode: the AI's throws are sets of a fifth of 1000 / accuracy, two hits in each.
