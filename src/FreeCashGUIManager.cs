@@ -428,6 +428,7 @@ public class FreeCashGUIManager : GuiItemsManagerExtended
 				break;
 			case "2":
 				GameManager._instance._PlayerProfilerHandlerRef.PlayerShuffleCount += int.Parse(currency[1]);
+				PlayerPrefs.SetInt("JShufflCount", GameManager._instance._PlayerProfilerHandlerRef.PlayerShuffleCount);
 				break;
 			case "3":
 				GameManager._instance._PlayerProfilerHandlerRef.PlayerRebuttalCount += int.Parse(currency[1]);

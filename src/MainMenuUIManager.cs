@@ -467,6 +467,8 @@ public class MainMenuUIManager :GuiItemsManagerExtended {
 				case "ReturnToMenu":
 				{
 					Debug.Log("GoingHome");
+					PlayerProfilerHandler.Instance.SavePlayerInfo();
+					Application.LoadLevel("MainMenuScene");
 					break;
 				}
 				
@@ -611,6 +613,7 @@ public class MainMenuUIManager :GuiItemsManagerExtended {
 		// Unlike PlayWinCashBut, _GameType is not set here, so it keeps whatever value it already
 		// had.
 		_Temp._GameMode = eGameMode.Play1On1;
+		_Temp._AIControllerRef.isEditMode = false;
 		_Temp._PowerupsRef.DestroyAllPowerUps();
 		_Temp._HandShakeRef.ShakingSpeed = 0;
 		LoadNewScreen(this.transform.name, "Play1On1Screen",_ScreenManager);

@@ -353,6 +353,7 @@ public class MultiPlayerGamePlayManager : GuiItemsManagerExtended
                 UIHandler.Instance.IsPlayerUsedShuffle = true;
                 mNoOfRackingsused--;
                 GameManager._instance._PlayerProfilerHandlerRef.PlayerShuffleCount = mNoOfRackingsused;
+                PlayerPrefs.SetInt("JShufflCount", mNoOfRackingsused);
                 GameManager mGameManager = GameManager._instance;
                 _ResetPatternButton.gameObject.SetActive(false);
                 _P1SliderBG.SetActive(false);

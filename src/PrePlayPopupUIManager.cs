@@ -192,6 +192,7 @@ public class PrePlayPopupUIManager : GuiItemsManagerExtended
                 if (receivedStatus == "true")
                 {
                     GameManager._instance._PlayerProfilerHandlerRef.PlayerShuffleCount += 1;
+                    PlayerPrefs.SetInt("JShufflCount", GameManager._instance._PlayerProfilerHandlerRef.PlayerShuffleCount);
                     _RemainigShuffleCount.text = "COUNT REMAINING : " + GameManager._instance._PlayerProfilerHandlerRef.PlayerShuffleCount;
                     Debug.Log("ShuffleCount--" + GameManager._instance._PlayerProfilerHandlerRef.PlayerShuffleCount);
                     SoundManager.Instance.PlaySFX("Purchase Succesful");

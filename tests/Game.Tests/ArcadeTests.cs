@@ -250,19 +250,23 @@ namespace Game.Tests
 
         // Each cup scores 10 x the rack multiplier x the fire multiplier; the third hit in a row
         // starts fire mode (x2, one more for every hit after), a miss ends it; a cleared rack deals
-        // ten new cups and raises the rack multiplier.
+        // ten new cups and raises the rack multiplier; a restart sets it back to x1.
         [Theory]
         [InlineData("0 1 2 x 3", 40, 1, 1)]
         [InlineData("0 1 2 3 4 5 6 7 8 9 0", 560, 2, 10)]
         public void HitsScoreByTheRackAndFireMultipliers(string shots, int score, int rackMultiplier, int fireMultiplier)
         {
-            Round().Do(Throws(shots));
+            Session s = Round().Do(Throws(shots));
 
             Assert.Equal(score, Players.GetTotalScore);
             Assert.Equal(rackMultiplier, QuickPlay.GetNormalMultiplier);
             Assert.Equal(fireMultiplier > 1, QuickPlay.IsFireModeEnabled);
             Assert.Equal(fireMultiplier, QuickPlay.GetFireModeMultiplier);
             Assert.Equal(10 - (shots.Split(' ').Count(x => x != "x") % 10), Rack.GetCurrentCupsCount);
+
+            s.Do("tap PauseBut", "wait 0.5", "tap RestartBut", "wait 1");
+            Assert.Equal(1, QuickPlay.GetNormalMultiplier);
+            Assert.Equal("x1", Text("QuickPlayGameplay", "mScoreMultiplierText"));
         }
 
         // A miss adds a tenth to the beer meter and to the hand's shake, a hit takes a tenth off

@@ -212,6 +212,44 @@ namespace Game.Tests
             Assert.Equal(new long[] { 2800, 4, 7 }, new long[] { p.coins, p.RebuttalCount, p.ShuffleCount });
             s.Do("tap HomeBtn", "wait 1");
             Assert.True(Session.IsOpen("MainMenu"));
+            Assert.Equal(7, Session.Profile.ShuffleCount);
+            Assert.Equal(0, Host.ErrorCount);
+        }
+
+        // The re-rack button shows once six of the AI's cups are left; the shuffle it spends stays
+        // spent when the main menu opens again.
+        [Fact]
+        public void ReRackInAMatchSpendsAShuffleThatTheMenuKeeps()
+        {
+            Session s = Challenge(1);
+            Until(s, PlayersThrow);
+            GameObject button = Example.Game.OpenScreens().First(m => m.name == "AIModeGamePlayScreen").GetComponent<MultiPlayerGamePlayManager>()._ResetPatternButton.gameObject;
+            while (!button.activeInHierarchy)
+            {
+                Until(s, () => PlayersThrow() || button.activeInHierarchy);
+                if (!button.activeInHierarchy) Throw(s, true);
+            }
+            s.Do("tap RearrangeCupsButton", "wait 1");
+            Assert.Equal(4, Session.Profile.ShuffleCount);
+            Assert.Equal(6, Game._PatternGenerator.GetTotalCups(0));
+
+            s.Do("tap PauseButton", "wait 0.5", "tap YesBut", "wait 1", "tap BackBut", "wait 1");
+            Assert.True(Session.IsOpen("MainMenu"));
+            Assert.Equal(4, Session.Profile.ShuffleCount);
+            Assert.Equal(0, Host.ErrorCount);
+        }
+
+        // A ladder match sets the AI of the ladder; the 1-on-1 rooms still get a recorded player.
+        [Fact]
+        public void OneOnOneAfterALadderMatchStillReplaysARecordedPlayer()
+        {
+            Session s = Challenge(1);
+            Until(s, PlayersThrow);
+            s.Do("tap PauseButton", "wait 0.5", "tap YesBut", "wait 1", "tap BackBut", "wait 1", "tap Play1On1But", "wait 1", "tap 2");
+            Until(s, () => Session.IsOpen("AIModeGamePlayScreen"), 30f);
+
+            Assert.Matches("^PLAYER [0-9]+$", Game._AIControllerRef.GetOnlineOpponentName());
+            Assert.Equal(30, PlayerSamples.Instance.AISamples.GetField("_overallAccuracy").n);
             Assert.Equal(0, Host.ErrorCount);
         }
 

@@ -154,6 +154,19 @@ namespace Game.Tests
             Assert.Equal(0, Host.ErrorCount);
         }
 
+        [Fact]
+        public void TournamentReturnToMenuSavesTheProfileAndLoadsTheMainScene()
+        {
+            Session s = new Session().Do("wait 1", "call ThisSceneHandle TournamentClicked", "wait 1");
+            P.coins = 1234;
+            s.Do("tap ReturnToMenu", "wait 1");
+
+            Assert.Equal("MainMenuScene", Host.LoadedScene);
+            Assert.True(Session.IsOpen("MainMenu"));
+            Assert.Equal(1234, P.coins);
+            Assert.Equal(0, Host.ErrorCount);
+        }
+
         // ---- the rules they rest on ----
 
         [Theory]

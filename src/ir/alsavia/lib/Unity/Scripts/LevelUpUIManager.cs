@@ -54,6 +54,7 @@ namespace ir.alsavia.lib.Unity.Scripts {
 			GameManager._instance._PlayerProfilerHandlerRef.PlayerTotalCoins += 100;
 			GameManager._instance._PlayerProfilerHandlerRef.PlayerRebuttalCount += 2;
 			GameManager._instance._PlayerProfilerHandlerRef.PlayerShuffleCount += 2;
+			PlayerPrefs.SetInt("JShufflCount", GameManager._instance._PlayerProfilerHandlerRef.PlayerShuffleCount);
 			LoadNewScreen(transform.name, null, _ScreenManager);
 			GameManager._instance._IsPopUpActivated = false;
 		}

@@ -420,6 +420,7 @@ namespace ir.alsavia.lib.Unity.Scripts {
 			gmRef._InputControllerRef.DisableHand();
 
 			mScoreMultiplier = 1;
+			mScoreMultiplierText.text = "x" + mScoreMultiplier;
 			ResetFireMode();
 
 			StartCoroutine(StartCountDown());
