@@ -41,18 +41,26 @@ namespace Game.Tests
             }
         }
 
-        // Throws until the screen opens.
+        // Throws until the screen opens, or until done holds.
         static void ThrowUntil(Session s, bool hit, string screen)
         {
-            while (!Session.IsOpen(screen))
+            ThrowUntil(s, hit, () => Session.IsOpen(screen));
+        }
+
+        static void ThrowUntil(Session s, bool hit, Func<bool> done)
+        {
+            while (!done())
             {
-                Until(s, () => PlayersThrow() || Session.IsOpen(screen));
-                if (!Session.IsOpen(screen))
+                Until(s, () => PlayersThrow() || done());
+                if (!done())
                 {
                     Throw(s, hit);
                 }
             }
         }
+
+        // A ladder match quit from its pause screen, then back from the ladder to the main menu.
+        static readonly string[] QuitToTheMenu = { "tap PauseButton", "wait 0.5", "tap YesBut", "wait 1", "tap BackBut", "wait 1" };
 
         static Session Challenge(int ai, int unlocked = 0)
         {
@@ -224,16 +232,12 @@ namespace Game.Tests
             Session s = Challenge(1);
             Until(s, PlayersThrow);
             GameObject button = Example.Game.OpenScreens().First(m => m.name == "AIModeGamePlayScreen").GetComponent<MultiPlayerGamePlayManager>()._ResetPatternButton.gameObject;
-            while (!button.activeInHierarchy)
-            {
-                Until(s, () => PlayersThrow() || button.activeInHierarchy);
-                if (!button.activeInHierarchy) Throw(s, true);
-            }
+            ThrowUntil(s, true, () => button.activeInHierarchy);
             s.Do("tap RearrangeCupsButton", "wait 1");
             Assert.Equal(4, Session.Profile.ShuffleCount);
             Assert.Equal(6, Game._PatternGenerator.GetTotalCups(0));
 
-            s.Do("tap PauseButton", "wait 0.5", "tap YesBut", "wait 1", "tap BackBut", "wait 1");
+            s.Do(QuitToTheMenu);
             Assert.True(Session.IsOpen("MainMenu"));
             Assert.Equal(4, Session.Profile.ShuffleCount);
             Assert.Equal(0, Host.ErrorCount);
@@ -245,7 +249,7 @@ namespace Game.Tests
         {
             Session s = Challenge(1);
             Until(s, PlayersThrow);
-            s.Do("tap PauseButton", "wait 0.5", "tap YesBut", "wait 1", "tap BackBut", "wait 1", "tap Play1On1But", "wait 1", "tap 2");
+            s.Do(QuitToTheMenu).Do("tap Play1On1But", "wait 1", "tap 2");
             Until(s, () => Session.IsOpen("AIModeGamePlayScreen"), 30f);
 
             Assert.Matches("^PLAYER [0-9]+$", Game._AIControllerRef.GetOnlineOpponentName());
