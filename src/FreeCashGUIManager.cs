@@ -3,6 +3,7 @@ using System.Collections;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Class to manage all Free Cash/Loyality Gui
@@ -271,7 +272,7 @@ public class FreeCashGUIManager : GuiItemsManagerExtended
         }
         else
         {
-            DateTime lastspin = Convert.ToDateTime(lastSpinTime);
+            DateTime lastspin = Convert.ToDateTime(lastSpinTime, CultureInfo.InvariantCulture);
             DateTime currentTime = System.DateTime.Now;
             TimeSpan timespanbet = currentTime.Subtract(lastspin);
             remainingSeconds = 3600 - (int)timespanbet.TotalSeconds;
@@ -450,7 +451,7 @@ public class FreeCashGUIManager : GuiItemsManagerExtended
 		mHourlyGiftAvailable=false;
 		PlayCoinAnimations(CoinForAnimation);
 
-        PlayerPrefs.SetString("HourlyBonusLastActivateDate", Convert.ToString(DateTime.Now));
+        PlayerPrefs.SetString("HourlyBonusLastActivateDate", Convert.ToString(DateTime.Now, CultureInfo.InvariantCulture));
         PlayerPrefs.Save();
     }
 	

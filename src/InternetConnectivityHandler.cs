@@ -27,6 +27,7 @@ public class InternetConnectivityHandler : MonoBehaviour
         {
             hasConnection = false;
         }
+        jsonFileLink.Dispose();
         if (hasConnection)
         {
             hasInternetConnection = true;

@@ -9,6 +9,7 @@
  * OnBackButtonPressed turn the back key into an application-quit request.
  */
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -703,9 +704,9 @@ public class MainMenuUIManager :GuiItemsManagerExtended {
 
         string _date = s;
 
-        // The stored string is parsed with the current culture, and a value it cannot parse makes
-        // Convert.ToDateTime throw.
-        DateTime lastBonusTime = Convert.ToDateTime(_date);
+        // The stored string is parsed with the invariant culture it is saved in, and a value it
+        // cannot parse makes Convert.ToDateTime throw.
+        DateTime lastBonusTime = Convert.ToDateTime(_date, CultureInfo.InvariantCulture);
 
         double elapsedSeconds = DateTime.Now.Subtract(lastBonusTime).TotalSeconds;
 

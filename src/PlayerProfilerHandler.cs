@@ -210,7 +210,7 @@ public class PlayerProfilerHandler : MonoBehaviour
 
     public float WinPercentage
     {
-        get { return TotalGamesWon / (float)TotalGamesPlayed * 100f; }
+        get { return TotalGamesPlayed == 0 ? 0f : TotalGamesWon / (float)TotalGamesPlayed * 100f; }
     }
 
     public long TotalEarnings
@@ -652,12 +652,12 @@ public class PlayerProfilerHandler : MonoBehaviour
             TotalEarnings += pCoins;
         }
 
-        if (TotalEarnings == 500000)
+        if (TotalEarnings >= 500000 && TotalEarnings - pCoins < 500000)
         {
             AchievementHandler.Instance.Achievements[9].SendAchievementData();
         }
 
-        if (TotalEarnings == 2000000)
+        if (TotalEarnings >= 2000000 && TotalEarnings - pCoins < 2000000)
         {
             AchievementHandler.Instance.Achievements[10].SendAchievementData();
         }
@@ -820,9 +820,9 @@ public class PlayerProfilerHandler : MonoBehaviour
         {
             this._playerProfile.AchievementUnlockedStatus += c;
         }
-        for (int i = 0; i >= _playerProfile.AchievementUnlockedStatus.Length; i++)
+        for (int i = 0; i < _playerProfile.AchievementUnlockedStatus.Length; i++)
         {
-            if (CArray[i] == 1)
+            if (CArray[i] == '1')
             {
                 AchievementHandler.Instance.Achievements[i].IsaAchieved = true;
             }

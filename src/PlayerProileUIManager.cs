@@ -171,13 +171,13 @@ public class PlayerProileUIManager : GuiItemsManagerExtended
         {
             _RewardsButton.SetActive(true);
             _LoginText.text = "LOGIN";
-            GameManager._instance._PlayerLoginState = ePlayerLoginState.LoginFromFB;
+            GameManager._instance._PlayerLoginState = ePlayerLoginState.AsGuest;
         }
         else
         {
             _RewardsButton.SetActive(false);
             _LoginText.text = "LOGOUT";
-            GameManager._instance._PlayerLoginState = ePlayerLoginState.AsGuest;
+            GameManager._instance._PlayerLoginState = ePlayerLoginState.LoginFromFB;
         }
     }
 

@@ -269,12 +269,12 @@ public class SettingsGUIManager : GuiItemsManagerExtended
         if (mAccountId.Equals(0))
         {
             _LoginText.text = "LOGIN";
-            GameManager._instance._PlayerLoginState = ePlayerLoginState.LoginFromFB;
+            GameManager._instance._PlayerLoginState = ePlayerLoginState.AsGuest;
         }
         else
         {
             _LoginText.text = "LOGOUT";
-            GameManager._instance._PlayerLoginState = ePlayerLoginState.AsGuest;
+            GameManager._instance._PlayerLoginState = ePlayerLoginState.LoginFromFB;
         }
     }
     public override void OnBackButtonPressed()

@@ -182,8 +182,7 @@ public class ShopTableUiManager : GuiItemsManagerExtended
 
         UIHandler.Instance._ShopScreenRef.UpdateCoinsText();
 
-        var _CollectionUnlocked = _UnlockedButtonBG;
-        _TableSelectedImgs[6].sprite = _CollectionUnlocked;
+        bool _CollectionUnlocked = !GameManager._instance._PlayerProfilerHandlerRef.GetTblesUnlockedStatus.Contains("0");
         if (_CollectionUnlocked)
         {
             AchievementHandler.Instance.Achievements[7].SendAchievementData();

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using UnityEngine;
 using CJSON;
 
@@ -53,7 +54,7 @@ public class TimedBonusHandler : MonoBehaviour
                 case DailyBonusStatus.Claimed:
                     break;
                 case DailyBonusStatus.NextToUnlLock:
-                    RemainingTimeToUnlock = CheckBonusEligibility();
+                    RemainingTimeToUnlock = BonusTime - CheckBonusEligibility();
                     timeSpan = TimeSpan.FromSeconds((int)RemainingTimeToUnlock);
                     timeText = string.Format("{0:D2}:{1:D2}:{2:D2}", timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds);
                     if (RemainingTimeToUnlock <= 0f)
@@ -76,7 +77,7 @@ public class TimedBonusHandler : MonoBehaviour
             if (status != DailyBonusStatus.Available)
                 continue;
 
-            PlayerPrefs.SetString("DailyBonusLastActivateDate",Convert.ToString(DateTime.Now));
+            PlayerPrefs.SetString("DailyBonusLastActivateDate",Convert.ToString(DateTime.Now, CultureInfo.InvariantCulture));
             PlayerPrefs.Save();
             val = "true_" + i;
             _DailyBonus[i].BonusStatus = DailyBonusStatus.Claimed;
@@ -100,7 +101,7 @@ public class TimedBonusHandler : MonoBehaviour
         }
 
         string refDate = strLastSavedDate;
-        DateTime oldDate = Convert.ToDateTime(refDate);
+        DateTime oldDate = Convert.ToDateTime(refDate, CultureInfo.InvariantCulture);
         DateTime newDate = System.DateTime.Now;
 
         TimeSpan span = newDate.Subtract(oldDate);

@@ -39,11 +39,11 @@ public class WaitForBonus : MonoBehaviour
         }
         else
         {
-            System.DateTime tStartTime = System.Convert.ToDateTime(tLastTime);
+            System.DateTime tStartTime = new System.DateTime(long.Parse(tLastTime));
             System.DateTime tEndTime = System.DateTime.Now;
             System.TimeSpan tSpan = tEndTime.Subtract(tStartTime);
 
-            tReturnValue = 3600 - (int)tSpan.TotalSeconds;
+            tReturnValue = PlayerPrefs.GetInt("TimeRemaining") - (int)tSpan.TotalSeconds;
             if( tReturnValue < 0 )
             {
                 tReturnValue = 0;
@@ -124,6 +124,7 @@ public class WaitForBonus : MonoBehaviour
                 {
                     _PreviousRemainingTime = tTemp;
                     PlayerPrefs.SetInt("TimeRemaining", tTemp);
+                    PlayerPrefs.SetString("TimeBefore", "" + System.DateTime.Now.Ticks);
                     if (_TimerUpdateCallBack != null)
                     {
                         _TimerUpdateCallBack(tTemp);
@@ -148,7 +149,7 @@ public class WaitForBonus : MonoBehaviour
     public void ReStartTimer()
     {
         long tickCount = System.DateTime.Now.Ticks;
-        PlayerPrefs.SetString("TimeBefore", System.Convert.ToString(System.DateTime.Now));
+        PlayerPrefs.SetString("TimeBefore", "" + tickCount);
         ResetTimer();
     }
 
@@ -169,7 +170,7 @@ public class WaitForBonus : MonoBehaviour
     }
     public bool isReadytoGiveGift()
     {
-        return _TimerActive;
+        return !_TimerActive;
     }
 
     void OnDestroy()

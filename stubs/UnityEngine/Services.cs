@@ -275,6 +275,7 @@ namespace UnityEngine
 
         public bool isDone { get { return m_Done; } }
         public string error { get { return m_Done ? m_Error : null; } }
+        public void Dispose() { }
     }
 }
 

@@ -131,7 +131,9 @@ namespace Game.Tests
         [Fact]
         public void AnAchievementUnlockedInPlayIsSentAndKeptAcrossAQuit()
         {
-            Session s = new Session().Do("wait 1", "tap AchievementBut", "tap GameCenterBut", "tap ShopBut", "wait 1", "tap TablesTab", "wait 1", "tap 2", "wait 0.5", "quit");
+            Session s = new Session().Do("wait 1", "tap AchievementBut", "tap GameCenterBut");
+            P.coins = 30000;
+            s.Do("tap ShopBut", "wait 1", "tap TablesTab", "wait 1", "tap 1", "tap 2", "tap 3", "tap 4", "tap 5", "tap 6", "tap 7", "tap 8", "tap 9", "wait 0.5", "quit");
 
             Assert.Contains("Show_Achievement \"\" -> true", s.Output.ToString());
             Assert.Contains("Show_Score \"\" -> true", s.Output.ToString());
