@@ -148,11 +148,14 @@ public class GUIAnimator : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Calls the caller's action, then stops and drops the set so a later request starts clean.
+	/// Stops and drops the set so a later request starts clean, then calls the caller's action,
+	/// which may start the next animation here.
 	/// </summary>
 	void OnAnimationsComplete(){
-		mOnAnimationComplete.Invoke ();
 		StopAllActions ();
+		if (mOnAnimationComplete != null) {
+			mOnAnimationComplete.Invoke ();
+		}
 	}
 	void OnDestroy(){
 		StopAllActions ();
@@ -241,7 +244,8 @@ public class GUIAnimator : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Builds an array one shorter, copying entries of every other type in their order.
+	/// Builds an array without the entries of pType, copying entries of every other type in their
+	/// order.
 	/// </summary>
 	public void RemoveAnimationState( eAnimatedStateType pType){
 		GUIAnimationState pPickedState = GetAnimationStateWithType (pType);
@@ -257,6 +261,7 @@ public class GUIAnimator : MonoBehaviour {
 					mNewArrIndex++;
 				}
 			}
+			Array.Resize (ref _GUIAnimationState, mNewArrIndex);
 		} else {
 		}
 	}

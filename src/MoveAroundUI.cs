@@ -85,7 +85,8 @@ public class MoveAroundUI : ActionScript {
 			}
 		} 
 
-		else {
+		else if (mICount >= _TargetPoints.Length) {
+			mICount = _TargetPoints.Length - 1;
 			OnOneCycleComplete ();
 			StopAnimating ();
 		}
@@ -94,7 +95,7 @@ public class MoveAroundUI : ActionScript {
 			var difference = mV3_TargetPostions[mICount] - mTOwnTransform.localPosition;
 			transform.right = difference;
 		}
-		mfMultiplier = 1f / Vector3.Distance (mV3_TargetPostions [mICount], mTOwnTransform.position);
+		mfMultiplier = 1f / Vector3.Distance (mV3_TargetPostions [mICount], mTOwnTransform.localPosition);
 	}
 
 	void OnOneCycleComplete()

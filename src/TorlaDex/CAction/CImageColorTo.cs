@@ -68,6 +68,7 @@ namespace TorlaDex.CAction
             // Read at run time, not at construction, so the change begins from the colour the
             // image has when the action starts.
             mStartColor = _TargetImage.color;
+            mColorDiff.Set(mEndColor.r - mStartColor.r, mEndColor.g - mStartColor.g, mEndColor.b - mStartColor.b, mEndColor.a - mStartColor.a);
 
             if (_Duration <= 0.0f)
             {
@@ -81,7 +82,6 @@ namespace TorlaDex.CAction
             mfCompletion = 0.0f;
             // Reciprocal of the duration: a duration of 0.5 seconds gives a rate of 2.0.
             mfRate = 1.0f / _Duration;
-            mColorDiff.Set(mEndColor.r - mStartColor.r, mEndColor.g - mStartColor.g, mEndColor.b - mStartColor.b, mEndColor.a - mStartColor.a);
         }
 
         /// <summary>

@@ -49,6 +49,7 @@ namespace TorlaDex.CAction
             // Current anchors are captured when the action runs, in the same packed order as
             // mEndAnchor.
             mStartAnchor = new Vector4(mRectTransform.anchorMin.x,mRectTransform.anchorMin.y,mRectTransform.anchorMax.x,mRectTransform.anchorMax.y);
+            mAnchorDiff.Set(mEndAnchor.x - mStartAnchor.x, mEndAnchor.y - mStartAnchor.y, mEndAnchor.z - mStartAnchor.z,mEndAnchor.w-mStartAnchor.w);
 
             if (_Duration <= 0.0f)
             {
@@ -61,7 +62,6 @@ namespace TorlaDex.CAction
 
             mfCompletion = 0.0f;
             mfRate = 1.0f / _Duration;
-            mAnchorDiff.Set(mEndAnchor.x - mStartAnchor.x, mEndAnchor.y - mStartAnchor.y, mEndAnchor.z - mStartAnchor.z,mEndAnchor.w-mStartAnchor.w);
         }
 
         public override void setCompletion(float pfCompletion)

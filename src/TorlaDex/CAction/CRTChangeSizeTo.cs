@@ -44,6 +44,7 @@ namespace TorlaDex.CAction
 			// sizeDelta is the size relative to the anchors, so with stretched anchors it is not
 			// the on-screen width and height.
 			mStartSize = new Vector2(mRectTransform.sizeDelta.x,mRectTransform.sizeDelta.y);
+            mSizeDiff.Set(mEndSize.x - mStartSize.x, mEndSize.y - mStartSize.y);
 
             if (_Duration <= 0.0f)
             {
@@ -57,7 +58,6 @@ namespace TorlaDex.CAction
             mfCompletion = 0.0f;
             // A duration of 2 seconds gives a rate of 0.5.
             mfRate = 1.0f / _Duration;
-            mSizeDiff.Set(mEndSize.x - mStartSize.x, mEndSize.y - mStartSize.y);
         }
 
         public override void setCompletion(float pfCompletion)

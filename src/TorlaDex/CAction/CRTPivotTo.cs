@@ -44,6 +44,7 @@ namespace TorlaDex.CAction
         {
             // The start pivot is captured at run time; the factory only records the target.
             mStartPivot = new Vector2(mRectTransform.pivot.x, mRectTransform.pivot.y);
+            mPivotDiff.Set(mEndPivot.x - mStartPivot.x, mEndPivot.y - mStartPivot.y);
 
             if (_Duration <= 0.0f)
             {
@@ -56,7 +57,6 @@ namespace TorlaDex.CAction
 
             mfCompletion = 0.0f;
             mfRate = 1.0f / _Duration;
-            mPivotDiff.Set(mEndPivot.x - mStartPivot.x, mEndPivot.y - mStartPivot.y);
         }
 
         public override void setCompletion(float pfCompletion)

@@ -57,9 +57,9 @@ namespace TorlaDex.CAction
 
         public override void runAction()
         {
-            // An empty list, or children whose durations sum to zero, completes at once without
-            // running any child.
-            if (marrActions.Length == 0 || _Duration == 0)
+            // An empty list completes at once; children of zero duration each complete as they
+            // run, the last one ending the sequence.
+            if (marrActions.Length == 0)
             {
                 OnActionComplete();
             }
@@ -92,7 +92,9 @@ namespace TorlaDex.CAction
 
         public override void skipAction()
         {
-            for (int i = miActionIndex; i < miActionCount; i++)
+            // Each completion moves the index on and may run and complete the next children of
+            // zero duration, so the loop goes on from the index and skips none of them twice.
+            for (int i = miActionIndex; i < miActionCount; i = System.Math.Max(i + 1, miActionIndex))
             {
                 marrActions[i].skipAction();
             }
