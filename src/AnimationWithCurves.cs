@@ -137,7 +137,7 @@ public class AnimationWithCurves : ActionScript
 			mTargetVector.y = _Ycurve.Evaluate (mfValue);
 			mTargetVector.z = _Zcurve.Evaluate (mfValue);
 
-			mT_Transform.eulerAngles = mTargetVector;
+			mT_Transform.eulerAngles = mInitialRot + mTargetVector;
 		}
 	}
 

@@ -27,9 +27,9 @@ public class GUIItemButtonCustom1 : GUIItem, IDeselectHandler, ISelectHandler
         {
             gameObject.AddComponent<Shadow>();
             mShadow = GetComponent<Shadow>();
-            mShadow.effectColor = _EffectColor;
-            mShadow.effectDistance = _EffectDistance;
         }
+        mShadow.effectColor = _EffectColor;
+        mShadow.effectDistance = _EffectDistance;
     }
 
     //When gameObject Specified is clicked

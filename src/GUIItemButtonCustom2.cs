@@ -27,9 +27,9 @@ public class GUIItemButtonCustom2 : GUIItem, IDeselectHandler, ISelectHandler
         {
             gameObject.AddComponent<Outline>();
             mOutline = GetComponent<Outline>();
-            mOutline.effectColor = _EffectColor;
-            mOutline.effectDistance = _EffectDistance;
         }
+        mOutline.effectColor = _EffectColor;
+        mOutline.effectDistance = _EffectDistance;
     }
 
     //When gameObject Specified is clicked
