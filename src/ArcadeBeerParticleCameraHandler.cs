@@ -21,6 +21,7 @@ public class ArcadeBeerParticleCameraHandler : MonoBehaviour {
 	Camera mCamera;
 
 	float mfIncrementFactor;
+	float mfConfiguredMaxRectHeight;
 
 
 	float mfScreenResolution;
@@ -55,6 +56,7 @@ public class ArcadeBeerParticleCameraHandler : MonoBehaviour {
 	void Awake()
 	{
 		mGameManagerRef = GameManager._instance;
+		mfConfiguredMaxRectHeight = mMaxRectHeight;
 	}
 
 	void Start()
@@ -81,9 +83,9 @@ public class ArcadeBeerParticleCameraHandler : MonoBehaviour {
 	void OnStart()
 	{
 		mfScreenResolution = (float)Screen.width/Screen.height;
-		// This scales the maximum size by the screen's ratio against 3:4. For example, a 1080x1920
+		// This scales the configured maximum size by the screen's ratio against 3:4. For example, a 1080x1920
 		// screen gives 0.5625, and 0.5625/0.75 = 0.75, so a configured 0.8 becomes 0.6.
-		mMaxRectHeight = mMaxRectHeight * (mfScreenResolution / mfDefaultAspectRatio);  
+		mMaxRectHeight = mfConfiguredMaxRectHeight * (mfScreenResolution / mfDefaultAspectRatio);  
 
 		mCamera = this.GetComponent<Camera>();
 		mCameraRect = mCamera.rect;

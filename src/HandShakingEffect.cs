@@ -25,7 +25,7 @@ public class HandShakingEffect : MonoBehaviour
     void Start()
     {
         mtTransform = this.transform;
-        mV3OriginalPos = mtTransform.position;
+        mV3OriginalPos = mtTransform.localPosition;
         mfSencitivity = 0.06f;
     }
 
@@ -40,14 +40,13 @@ public class HandShakingEffect : MonoBehaviour
 
         if (_bIsStartShake)
         {
-            mV3OriginalPos.x = UnityEngine.Random.insideUnitCircle.x * mShakingSpeed * mfSencitivity;
-            mtTransform.localPosition = mV3OriginalPos;
+            mtTransform.localPosition = mV3OriginalPos + Vector3.right * (UnityEngine.Random.insideUnitCircle.x * mShakingSpeed * mfSencitivity);
 
             StartCoroutine("ShowhandShake");
         }
         else
         {
-            StopCoroutine("ShowhandShake");
+            StartCoroutine("ShowhandShake");
         }
     }
 

@@ -209,7 +209,11 @@ namespace Game.Tests
         [InlineData("0 x x", false)]
         public void PowerUpBottleOnTheThirdThrowAddsTimeOrLowersShakeAndBeer(string shots, bool bonusTime)
         {
-            Session s = Round().Do(Throws(shots));
+            // With beer in the meter the bottle's kind is drawn at random, after the shaking hand's
+            // draws: the throws draw from seed 0 whatever the menus drew.
+            Session s = Round();
+            Random.seed = 0;
+            s.Do(Throws(shots));
             PowerUpsHandler powerUps = GameManager._instance._PowerupsRef;
             string cup = powerUps._PowerCupName;
             Assert.Equal(bonusTime ? ePowerupType.BonusTime : ePowerupType.Medicine, powerUps._PowerUpType[0]);
