@@ -118,7 +118,6 @@ public class PowerUpsHandler : MonoBehaviour {
     Vector3 GetPowerUpPosition()
     {
         Vector3 lPosition = Vector3.zero;
-        mGoPowerUp[miPowerUpIndex].transform.parent = mPlayerPattern._Cups[_iPowerupCupID].transform;
 
         if (_PowerCupName == string.Empty)
         {
@@ -142,6 +141,7 @@ public class PowerUpsHandler : MonoBehaviour {
             _PowerCupName2 = mPlayerPattern._Cups[_iPowerupCupID].name;
         }
 
+        mGoPowerUp[miPowerUpIndex].transform.parent = mPlayerPattern._Cups[_iPowerupCupID].transform;
         lPosition = mPlayerPattern._Cups[_iPowerupCupID].transform.position;
         return new Vector3(lPosition.x, lPosition.y + 0.25f, lPosition.z);
     }

@@ -22,6 +22,7 @@ public class RakingInfoSlider : MonoBehaviour
     }
     public void ResetBG()
     {
+        StopCoroutine("MoveUp");
         _BGRectTransform.localPosition = new Vector3(_BGRectTransform.localPosition.x, mInitialPos, _BGRectTransform.localPosition.z);
         mStepCount = 10;
     }
