@@ -374,7 +374,7 @@ public class AIController : MonoBehaviour
 
         for (int i = 0; i < array.Length; i++)
         {
-            int tRandom = (int)(Random.value * 100) % (pArrayLength);
+            int tRandom = Random.Range(0, pArrayLength);
 
             int value1 = array[(tRandom + 1) % pArrayLength];
             int tempValue = array[i];
@@ -470,7 +470,7 @@ public class AIController : MonoBehaviour
         {
             if (!isEditMode)
             {
-                miTotalNoOfSets = GameManager._instance._PatternGenerator.GetTotalCups(1) / 2;
+                miTotalNoOfSets = Mathf.Max(1, GameManager._instance._PatternGenerator.GetTotalCups(1) / 2);
                 miHitRateForEachSet = 2;
                 miTotalThrows = (int)((GameManager._instance._PatternGenerator.GetTotalCups(1) * 100) / (_CurrentAccuracy));
             }
@@ -620,9 +620,9 @@ public class AIController : MonoBehaviour
         else if (rand <= 0.75f)
         {
             if (Random.Range(0, 2) == 1)
-                level = 1;
+                level += 1;
             else if (level > 1)
-                level = -1;
+                level -= 1;
 
             for (int i = 0; i < _AIPlayersData.Length; i++)
             {
@@ -636,9 +636,9 @@ public class AIController : MonoBehaviour
         else
         {
             if (Random.Range(0, 2) == 1)
-                level = 2;
+                level += 2;
             else if (level > 2)
-                level = -2;
+                level -= 2;
             for (int i = 0; i < _AIPlayersData.Length; i++)
             {
                 if (_AIPlayersData[i]._LevelNo.Equals(level))
@@ -873,7 +873,7 @@ public class AIController : MonoBehaviour
         j = 0;
         foreach (string s in delimeters)
         {
-            fl[j] = float.Parse(s);
+            fl[j] = float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
             j++;
         }
 

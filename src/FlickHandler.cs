@@ -155,7 +155,7 @@ public class FlickHandler : MonoBehaviour
             mControlPlane.name = "TouchPlane";
             mControlPlane.localScale = _ControlPlaneScale;
             mControlPlane.parent = transform;
-            mControlPlane.gameObject.layer = Mathf.CeilToInt(Mathf.Log10(_ControlPlaneLayer.value) / Mathf.Log10(2));
+            mControlPlane.gameObject.layer = Mathf.RoundToInt(Mathf.Log10(_ControlPlaneLayer.value & -_ControlPlaneLayer.value) / Mathf.Log10(2));
         }
 
         

@@ -308,7 +308,7 @@ public class MultiPlayerGamePlayManager : GuiItemsManagerExtended
     {
         if (_GameManager._RematchCount.Equals(0))
         {
-            if (UnityEngine.Random.Range(0,1).Equals(0))
+            if (UnityEngine.Random.Range(0,2).Equals(0))
             {
                 ActivatePlayerControl();
             }

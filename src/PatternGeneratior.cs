@@ -257,9 +257,11 @@ public class PatternGeneratior : MonoBehaviour {
 					if(GameManager._instance._GameMode == eGameMode.Arcade)
 						StartCoroutine("ShiftControl",pDelayTime);
 				}
-
-				StartCoroutine("DelayToLoadBouncyHitPopup",0.25f);
-				StartCoroutine("DoAiBouncyHitActions",2.25f);
+				else
+				{
+					StartCoroutine("DelayToLoadBouncyHitPopup",0.25f);
+					StartCoroutine("DoAiBouncyHitActions",2.25f);
+				}
 			}
 			else
 			{
@@ -398,7 +400,7 @@ public class PatternGeneratior : MonoBehaviour {
 	{
 		if (GameManager._instance._GameState != eGameState.eRunning) return;
 			int iCountCheck = 0;
-			int iRemoveIndex = Random.Range (1, mgoPlayerPatterns [1].transform.childCount);
+			int iRemoveIndex = Random.Range (1, mgoPlayerPatterns [1].transform.childCount + 1);
 			foreach (Transform cup in mgoPlayerPatterns[ 1 ].transform)
 			{
 				iCountCheck++;    

@@ -55,7 +55,7 @@ public class PatternRearrangeController : MonoBehaviour {
 	#region Cups Racking
 	public void RemoveCups(bool pIsArcadeMode)
 	{
-		for (int i = 0; i < _Cups.Count; i++) 
+		for (int i = _Cups.Count - 1; i >= 0; i--) 
 		{
 			if( _Cups[i] == null )
 			{

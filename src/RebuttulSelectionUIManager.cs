@@ -34,7 +34,7 @@ public class RebuttulSelectionUIManager : GuiItemsManagerExtended
                 InfoText.text = "OPPONENT IS USING REBUTTAL \n PLEASE WAIT...";
                 _RebuttalButton.gameObject.SetActive(false);
                 _CloseButton.gameObject.SetActive(false);
-                StartCoroutine("AIStartActions",2.5f);
+                StartCoroutine("AIStartActions",(int)2.5f);
                 break;
             case 1:
                 mCountdownTimer = 3f;
@@ -100,6 +100,8 @@ public class RebuttulSelectionUIManager : GuiItemsManagerExtended
                 OnRebuttalSelected();
                 break;
             case "WatchVideoBut":
+                StopCoroutine("UpdateProgressBar");
+                StopCoroutine("UpdateTime");
                 ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_Video_Ads, "6", VideoCallback);
                 break;
             default:
@@ -113,7 +115,8 @@ public class RebuttulSelectionUIManager : GuiItemsManagerExtended
     public void OnRebuttalSelected()
     {
         GameManager GMRef = GameManager._instance;
-        GMRef._PlayerProfilerHandlerRef.PlayerRebuttalCount--;
+        if (GMRef._PlayerProfilerHandlerRef.PlayerRebuttalCount > 0)
+            GMRef._PlayerProfilerHandlerRef.PlayerRebuttalCount--;
         GMRef._RebuttalControllerRef.SetRebuttalSelectionDetails(false);
         LoadNewScreen(gameObject.name, null, UIHandler.Instance.PopUpScreenManager);
         GMRef.OnRebuttalGameMode();
@@ -185,6 +188,11 @@ public class RebuttulSelectionUIManager : GuiItemsManagerExtended
             GMRef._RebuttalControllerRef.SetRebuttalSelectionDetails(false);
             LoadNewScreen(gameObject.name, null, UIHandler.Instance.PopUpScreenManager);
             GMRef.OnRebuttalGameMode();
+        }
+        else
+        {
+            StartCoroutine("UpdateTime", 1);
+            StartCoroutine("UpdateProgressBar", 0.05f);
         }
 
     }

@@ -85,7 +85,8 @@ public class ExternalInterfaceHandler : MonoBehaviour
         SendRequest(pReqType, pData, null);
     }
 
-    public void SendRequest(eEXTERNAL_REQ_TYPE pReqType, string pData, ReceivedCallBack pCallBack)
+    // A test may override it to answer a request later, as an ad that runs for a while does.
+    public virtual void SendRequest(eEXTERNAL_REQ_TYPE pReqType, string pData, ReceivedCallBack pCallBack)
     {
         string lStatus = "true";
         switch (pReqType)

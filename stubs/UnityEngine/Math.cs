@@ -21,6 +21,7 @@ namespace UnityEngine
         public static float Log10(float f) { return (float)Math.Log10(f); }
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
+        public static int Max(int a, int b) { return a > b ? a : b; }
 
         public static float Clamp(float value, float min, float max)
         {
@@ -47,6 +48,7 @@ namespace UnityEngine
 
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
+        public static int RoundToInt(float f) { return (int)Math.Round(f); }
     }
 
     public static class Random
