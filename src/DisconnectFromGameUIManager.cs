@@ -13,7 +13,7 @@ public class DisconnectFromGameUIManager : GuiItemsManagerExtended
     }
 
 	public IEnumerator DestroyScreen () {
-        yield return new WaitForSeconds(5.0f);
+        yield return new WaitForSecondsRealtime(5.0f);
         LoadNewScreen(gameObject.name, null, _ScreenManager);
         GameManager._instance._IsPopUpActivated = false;
         GameManager._instance._IsDisconnectPopUp = false;

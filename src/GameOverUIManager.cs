@@ -53,6 +53,7 @@ public class GameOverUIManager : GuiItemsManagerExtended
     int mCurrentLevelNo;
     bool mIsOtherPlayerWantsToPlayAgain;
     bool IsOtherPlayerRequestedForRematch;
+    bool mIsPlayAgainHidden;
 
     [SerializeField]
     GameObject CoinForAnimation;
@@ -75,6 +76,7 @@ public class GameOverUIManager : GuiItemsManagerExtended
         if (GameManager._instance._IsAllChallange)
         {
             _PlayAgainButton.gameObject.SetActive(false);
+            mIsPlayAgainHidden = true;
             AchievementHandler.Instance.Achievements[8].SendAchievementData();//challenge all computer
             GameManager._instance._IsAllChallange = false;
         }
@@ -112,7 +114,7 @@ public class GameOverUIManager : GuiItemsManagerExtended
         GameManager._instance.GetInputControlRef.enabled = false;
         InitilizeData();
         isOpponentAvilable = true;
-        StartCoroutine(ChangeOpponentStatus());
+        StartCoroutine("ChangeOpponentStatus");
         _PlayerLevelText.text = "" + GameManager._instance._PlayerProfilerHandlerRef.PlayerLevelNo;
         ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_Banner_Top_Ads, string.Empty);
 
@@ -211,6 +213,7 @@ public class GameOverUIManager : GuiItemsManagerExtended
             if (gameManagerRef._GameMode == eGameMode.PlayWinCash)
             {
                 _PlayAgainButton.gameObject.SetActive(false);
+                mIsPlayAgainHidden = true;
                 _NewGameText.text = "NEXT GAME";
             }
             WinningCalculations(1);
@@ -319,11 +322,11 @@ public class GameOverUIManager : GuiItemsManagerExtended
     void PlayCoinAnimation()
     {
         mActualBetAmount = (UIHandler.Instance.CurrentBetAmount * 2);
-        coinsDecrese = mActualBetAmount;
         if (mActualBetAmount.Equals(0f))
         {
             mActualBetAmount = 100;
         }
+        coinsDecrese = mActualBetAmount;
         mDecrementFactor = mActualBetAmount / 60;
         isStartAnimateText = true;
         for (int i = 0; i < 10; i++)
@@ -419,7 +422,7 @@ public class GameOverUIManager : GuiItemsManagerExtended
                     UpdateCoinText();
                 }
                 _HomeButton.gameObject.SetActive(true);
-                _PlayAgainButton.gameObject.SetActive(true);
+                _PlayAgainButton.gameObject.SetActive(!mIsPlayAgainHidden);
                 _NewMatchButton.gameObject.SetActive(true);
                 _ShareButton.gameObject.SetActive(true);
                 Custom();
@@ -500,7 +503,7 @@ public class GameOverUIManager : GuiItemsManagerExtended
                         return;
                     }
 
-                    StopCoroutine(ChangeOpponentStatus());
+                    StopCoroutine("ChangeOpponentStatus");
                     if (!isOpponentAvilable)
                     {
                         mPlayer2RematchStatus = ePlayersRematchStatus.None;

@@ -232,6 +232,7 @@ public class QuickPlayGameOverUIManager : GuiItemsManagerExtended
                 if (GameSceneHandler.Instance._eGameStates == GameSceneHandler.eGameStates.M_Sports_Mode)
                 {
                     LoadNewScreen(transform.name, "PrePlayPopup", _ScreenManager);
+                    break;
                    
                 }
                 PlayerProfilerHandler _PlayerProfilerHandlerRef_1 = GameManager._instance._PlayerProfilerHandlerRef;

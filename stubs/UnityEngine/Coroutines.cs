@@ -1,7 +1,8 @@
 // Stand-in for part of the Unity engine: coroutines (yield null, WaitForSeconds in scaled time,
-// WaitForEndOfFrame, a nested IEnumerator or Coroutine, a WWW) and Invoke/InvokeRepeating by
-// method name in scaled time. StartCoroutine runs the first step at once, as Unity does; a
-// coroutine stops when its object is deactivated or destroyed (not when the script is disabled).
+// WaitForSecondsRealtime in unscaled time, WaitForEndOfFrame, a nested IEnumerator or Coroutine,
+// a WWW) and Invoke/InvokeRepeating by method name in scaled time. StartCoroutine runs the first
+// step at once, as Unity does; a coroutine stops when its object is deactivated or destroyed (not
+// when the script is disabled).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,6 +17,17 @@ namespace UnityEngine
     {
         internal float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
+    }
+
+    // As in Unity, a yield instruction that is an IEnumerator: the coroutine runs it as a nested
+    // one, which keeps waiting, a frame at a time, until the unscaled time has passed.
+    public class WaitForSecondsRealtime : IEnumerator
+    {
+        readonly double m_WaitUntil;
+        public WaitForSecondsRealtime(float time) { m_WaitUntil = Runtime.s_Realtime + time; }
+        public bool MoveNext() { return Runtime.s_Realtime < m_WaitUntil - 1e-6; }
+        public object Current { get { return null; } }
+        public void Reset() { }
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }

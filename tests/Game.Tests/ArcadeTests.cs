@@ -140,7 +140,8 @@ namespace Game.Tests
             Assert.Equal(0, Host.ErrorCount);
         }
 
-        // In the tournament scene the round's end offers only its own retry button.
+        // In the tournament scene the round's end offers only its own retry button, which goes back
+        // to the pre-play popup.
         [Fact]
         public void TournamentRoundEndsWithOnlyItsRetryButton()
         {
@@ -151,7 +152,7 @@ namespace Game.Tests
             s.Do("tap HomeBut", "tap ShareBut", "tap RestartBut", "wait 1");
             Assert.Contains("no button HomeBut", s.Output.ToString());
             Assert.Contains("no button ShareBut", s.Output.ToString());
-            Assert.True(Session.IsOpen("QuickPlayGameplay"));
+            Assert.True(Session.IsOpen("PrePlayPopup"));
             Assert.Equal(0, Host.ErrorCount);
         }
 

@@ -194,10 +194,11 @@ namespace Game.Tests
 
             Assert.Equal(3000, Session.Profile.coins);
             Assert.Equal(6, Session.Profile.MaxUnlockedAI);
+            // A won ladder match offers the next game, not a rematch.
             s.Do("tap RematchBut", "wait 3");
-            Assert.True(Session.IsOpen("AIModeGamePlayScreen"));
-            Assert.Equal(2500, Session.Profile.coins);
-            Assert.Equal(10, Game._PatternGenerator.GetTotalCups(1));
+            Assert.Contains("no button RematchBut", s.Output.ToString());
+            Assert.False(Session.IsOpen("AIModeGamePlayScreen"));
+            Assert.Equal(3000, Session.Profile.coins);
             Assert.Equal(0, Host.ErrorCount);
         }
 
