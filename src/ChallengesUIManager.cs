@@ -137,6 +137,7 @@ public class ChallengesUIMAnager : GuiItemsManagerExtended
                 {
                     _BGs[i - 1].sprite = _DefetedBG;
                     _InfoImg[i - 1].sprite = _Defeted;
+                    _InfoImg[i - 1].gameObject.SetActive(true);
                 }
 
                 tempInt = i;
@@ -162,6 +163,7 @@ public class ChallengesUIMAnager : GuiItemsManagerExtended
         {
             _BGs[_BGs.Length - 1].sprite = _DefetedBG;
             _InfoImg[_BGs.Length - 1].sprite = _Defeted;
+            _InfoImg[_BGs.Length - 1].gameObject.SetActive(true);
         }
 
         _scrollRef.SetInitialScrollPos(tempInt);

@@ -123,7 +123,7 @@ public class FentaNorHandler : MonoBehaviour {
 		{
 			if(GameObject.Find("NewUI/ScreenManagers/MainScreenManager/PrePlayPopup"))
 			{
-				GameObject.Find("NewUI/ScreenManagers/MainScreenManager/PrePlayPopup").GetComponent<PrePlayPopupUIManager>().PlayButtonDisable();
+				GameObject.Find("NewUI/ScreenManagers/MainScreenManager/PrePlayPopup").GetComponent<PrePlayPopupUIManager>().PlayButtonEnable();
 			}
 			_PlayAgainLoad = true;
 		}

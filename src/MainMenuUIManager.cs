@@ -251,9 +251,8 @@ public class MainMenuUIManager :GuiItemsManagerExtended {
 	public void TutorialStatus(bool pStatus)
 	{
 		// Only the first set flag in the order tutorial, online mode, challenges is honoured. The
-		// first two branches show or hide their outline according to pStatus, while the challenges
-		// branch always enables its outline. Every navigation case passes false to hide the hint
-		// before leaving.
+		// branches show or hide their outline according to pStatus. Every navigation case passes
+		// false to hide the hint before leaving.
 		if (GameManager._instance._PlayerProfilerHandlerRef.PlayerTutorialStatus)
 		{
             QuickPlay.enabled = pStatus;
@@ -271,7 +270,7 @@ public class MainMenuUIManager :GuiItemsManagerExtended {
 		}
         else if (GameManager._instance._PlayerProfilerHandlerRef.PlayerChallengesTutorialStatus)
 		{
-            Challenges.enabled = true;
+            Challenges.enabled = pStatus;
 
 		}
 		
@@ -620,9 +619,9 @@ public class MainMenuUIManager :GuiItemsManagerExtended {
 	}
 	
 	/// <summary>
-	/// Steps the glow cycle. It resets currentEffectId to 0 once it reaches TopGlow.Length - 1,
+	/// Steps the glow cycle. It resets currentEffectId to 0 once it reaches TopGlow.Length,
 	/// switches off the top and middle glow at that index, then increments. With three glow entries
-	/// the index runs 0, 1, 0, 1 and so on.
+	/// the index runs 0, 1, 2, 0, 1, 2 and so on.
 	/// </summary>
 	public void StartEffect()
 	{
@@ -635,7 +634,7 @@ public class MainMenuUIManager :GuiItemsManagerExtended {
 		
 		completeEffectsCount=0;
 		
-		if(currentEffectId>=TopGlow.Length-1)
+		if(currentEffectId>=TopGlow.Length)
 		{
 			currentEffectId=0;
 		}

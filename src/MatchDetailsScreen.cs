@@ -89,7 +89,7 @@ public class MatchDetailsScreen : GuiItemsManagerExtended
         go.transform.localPosition = CoinForAnimationP1.transform.localPosition;
         go1.transform.localPosition = CoinForAnimationP2.transform.localPosition;
         go.transform.localScale = CoinForAnimationP1.transform.localScale;
-        go1.transform.localScale = CoinForAnimationP1.transform.localScale;
+        go1.transform.localScale = CoinForAnimationP2.transform.localScale;
         go.SetActive(true);
         go1.SetActive(true);
     }

@@ -210,6 +210,7 @@ public class Play1on1UIManager : GuiItemsManagerExtended
             {
 
                 case "PlayButton":
+                    RoomID = SettledRoomID + 1;
                     CreateRoom("AllIn1Challenge", SettledRoomID);
 
                     break;
