@@ -25,20 +25,18 @@ public class AdjustCameraViewPort : MonoBehaviour
 	private int mCurScreenHeight = 768;						// store the current screen height
 	private int mCurScreenWidth = 1024;						// store the current screen width
 	private bool isFullScreenMode;
+	private int mWindowedWidth;								// the windowed size to restore when full screen is left
+	private int mWindowedHeight;
 
 	public static AdjustCameraViewPort instance;
-	void Awake()
-	{
-		Destroy (this);
-	}
 	void Start ()
 	{
 		instance  = this;
 		mCamera = GetComponent<Camera>();
 		mfRequiredRatio = _RequiredRatio.x /_RequiredRatio.y;
 		mOriginalViewRect = mCamera.rect;
-		mCurScreenHeight = Screen.width;
-		mCurScreenWidth = Screen.height;
+		mCurScreenHeight = Screen.height;
+		mCurScreenWidth = Screen.width;
 		StartCoroutine(Delay());
 
 	}
@@ -55,11 +53,13 @@ public class AdjustCameraViewPort : MonoBehaviour
 		{
 			// Entering full screen switches to the display's native resolution, and leaving it
 			// restores the stored size. The flag limits this to one call per change.
+			mWindowedWidth = mCurScreenWidth;
+			mWindowedHeight = mCurScreenHeight;
 			Screen.SetResolution (Screen.currentResolution.width, Screen.currentResolution.height, true);
 			isFullScreenMode = true;
 		}else if (!Screen.fullScreen && isFullScreenMode)
 		{
-			Screen.SetResolution (mCurScreenWidth, mCurScreenHeight, false);
+			Screen.SetResolution (mWindowedWidth, mWindowedHeight, false);
 			isFullScreenMode = false;
 		}
 		if (mCurScreenWidth != Screen.width || mCurScreenHeight != Screen.height)

@@ -48,7 +48,7 @@ public class MusicPlayer : MonoBehaviour
     /// </summary>
     private AudioClip mNextClip;
     /// <summary>
-    /// While true, PlayClip loads and starts nothing.
+    /// While true, PlayClip loads the pending clip but starts nothing.
     /// </summary>
     private bool mbMute;
     public bool MuteStatus
@@ -170,7 +170,9 @@ public class MusicPlayer : MonoBehaviour
             else
             {
                 mNextClip = _BGMusicArray[lClipNumber];
-                // The fade coroutine is owned by this player rather than by the caller.
+                // The fade coroutine is owned by this player rather than by the caller; a fade still
+                // running for an earlier request is stopped first, so two fades never fight.
+                StopAllCoroutines();
                 StartCoroutine(PlayClip(pVolume));
             }
         }
@@ -207,6 +209,12 @@ public class MusicPlayer : MonoBehaviour
                 mAudioSource.Play();
                 yield return FadeIn(pVol * _Volume);
             }
+        }
+        else
+        {
+            // Muted: the clip is loaded at its volume but not started, so unmuting plays it.
+            mAudioSource.clip = mNextClip;
+            mAudioSource.volume = pVol * _Volume;
         }
     }
     /// <summary>

@@ -5,6 +5,7 @@
  * requested volume times the saved volume and are skipped entirely while muted, and the pause and
  * pitch helpers act on the same AudioSource.
  */
+using System.Collections.Generic;
 using UnityEngine;
 
 /**
@@ -31,9 +32,9 @@ public class SFXPlayer : MonoBehaviour {
         get { return mbMute; }
     }
     /// <summary>
-    /// Playback time captured in GamePaused and written back in GameResumed.
+    /// Playback time of each audio source, captured in GamePaused and written back in GameResumed.
     /// </summary>
-    private float mfTime;
+    private Dictionary<AudioSource, float> mTimes = new Dictionary<AudioSource, float>();
     void Awake()
     {
         Init();
@@ -126,12 +127,13 @@ public class SFXPlayer : MonoBehaviour {
             if(!mbMute)
             {
                 // A busy source hands the clip to PlayClipAtPoint, which plays it on a temporary
-                // object at the world origin; an idle source plays it with PlayOneShot. Both use
-                // pVolume × _Volume, e.g. 0.5 × 0.8 = 0.4.
+                // object at the world origin; an idle source plays it with PlayOneShot, whose scale
+                // multiplies the source's volume, already _Volume. Both play at pVolume × _Volume,
+                // e.g. 0.5 × 0.8 = 0.4.
                 if (mAudioSource.isPlaying)
                     AudioSource.PlayClipAtPoint(_SFXArray[lClipNumber], Vector3.zero, pVolume * _Volume);
                 else
-                    mAudioSource.PlayOneShot(_SFXArray[lClipNumber], pVolume * _Volume);
+                    mAudioSource.PlayOneShot(_SFXArray[lClipNumber], pVolume);
             }
         }
         else
@@ -167,7 +169,7 @@ public class SFXPlayer : MonoBehaviour {
         AudioSource[] music = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
         foreach (AudioSource musicS in music)
         {
-            mfTime = musicS.time;
+            mTimes[musicS] = musicS.time;
             mAudioSource.Stop();
         }
     }
@@ -177,7 +179,8 @@ public class SFXPlayer : MonoBehaviour {
         foreach (AudioSource musicS in music)
         {
             mAudioSource.Play();
-            musicS.time = mfTime;
+            if (mTimes.ContainsKey(musicS))
+                musicS.time = mTimes[musicS];
         }
     }
     #endregion

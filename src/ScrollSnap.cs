@@ -80,7 +80,7 @@ public class ScrollSnap : Selectable, IDragHandler, IBeginDragHandler, IEndDragH
 
         mIPages = mContentRect.childCount;
 
-        mfPageOffset = 1f / (mIPages - 1);
+        mfPageOffset = mIPages > 1 ? 1f / (mIPages - 1) : 0f;
 
 
         //ensure we are starting at the beginning and controls are updated
@@ -104,6 +104,8 @@ public class ScrollSnap : Selectable, IDragHandler, IBeginDragHandler, IEndDragH
 
             if (mfScrollValue.Equals(mfDesiredScrollValue) == true && !isScrollerStopped)
             {
+                //the bullets follow the page the scroll has settled on
+                ChangeBulletsInfo(mICurrentPage);
                 OnScrollerStopped();
                 isScrollerStopped = true;
             }
@@ -147,7 +149,8 @@ public class ScrollSnap : Selectable, IDragHandler, IBeginDragHandler, IEndDragH
 
 
                 //change the saved current page
-                PlayerPrefs.SetInt(_PlayerPrefString, mICurrentPage);
+                if (_PlayerPrefString != string.Empty)
+                    PlayerPrefs.SetInt(_PlayerPrefString, mICurrentPage);
 
                 mbLerp = true;
                 isScrollerStopped = false;
@@ -268,10 +271,10 @@ public class ScrollSnap : Selectable, IDragHandler, IBeginDragHandler, IEndDragH
 
     public void SetInitialScrollPos(int pPageNo)
     {
-        if (mICurrentPage < mIPages - 1)
+        if (mIPages > 0)
         {
             _SettleSpeed = 100f;
-            mICurrentPage = pPageNo;
+            mICurrentPage = Mathf.Clamp(pPageNo, 0, mIPages - 1);
             mfDesiredScrollValue = mfPageOffset * mICurrentPage;
 
             mbLerp = true;

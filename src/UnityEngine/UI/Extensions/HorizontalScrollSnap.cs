@@ -59,13 +59,13 @@ namespace UnityEngine.UI.Extensions
                 for (int i = 0; i < _Pages; i++)
                 {
                     //setting content position to i'th tab so we can fetch the local coordinates
-                    mScrollRect.horizontalNormalizedPosition = (float)i / (float)(_Pages - 1);
+                    mScrollRect.horizontalNormalizedPosition = _Pages > 1 ? (float)i / (float)(_Pages - 1) : 0f;
                     mPositions.Add(mScreensContainer.localPosition);
                 }
             }
 
             // inital position
-            mScrollRect.horizontalNormalizedPosition = (float)(miCurrentPage) / (float)(_Pages - 1);
+            mScrollRect.horizontalNormalizedPosition = _Pages > 1 ? (float)(miCurrentPage) / (float)(_Pages - 1) : 0f;
 
             mContainerSize = (int)mScreensContainer.gameObject.GetComponent<RectTransform>().offsetMax.x;
             ChangeBulletsInfo(miCurrentPage);
@@ -142,7 +142,7 @@ namespace UnityEngine.UI.Extensions
         {
             float fCurVal = Math.Abs(mScreensContainer.gameObject.GetComponent<RectTransform>().offsetMin.x);
             fCurVal = Mathf.Clamp(fCurVal, 1, mContainerSize - 1);
-            float fScrollVal = fCurVal / (mContainerSize);
+            float fScrollVal = mContainerSize > 0 ? fCurVal / (mContainerSize) : 0f;
 
             return fScrollVal;
         }
@@ -183,7 +183,7 @@ namespace UnityEngine.UI.Extensions
         #region Interfaces
         public void OnBeginDrag(PointerEventData eventData)
         {
-            int iPage = (int)ScrollValue() * _Pages;
+            int iPage = (int)(ScrollValue() * _Pages);
             if (miCurrentPage != iPage)
             {
                 miCurrentPage = iPage;
