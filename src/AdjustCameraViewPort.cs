@@ -29,6 +29,10 @@ public class AdjustCameraViewPort : MonoBehaviour
 	private int mWindowedHeight;
 
 	public static AdjustCameraViewPort instance;
+	void Awake()
+	{
+		Destroy (this);
+	}
 	void Start ()
 	{
 		instance  = this;

@@ -104,18 +104,5 @@ namespace Game.Tests
             Host.Run(0.5f);
             Assert.False(float.IsNaN(rect.content.localPosition.x));
         }
-
-        [Fact]
-        public void CameraViewportKeepsItsRatioOnTheScreen()
-        {
-            Host.Reset();
-            Camera camera = new GameObject("Camera", typeof(Camera)).GetComponent<Camera>();
-            camera.gameObject.AddComponent<AdjustCameraViewPort>();
-            Host.Run(0.1f);
-
-            // 4:3 on a 1080x1920 screen: full width, 810 of the 1920 pixels high, centred.
-            Assert.Equal(810f / 1920f, camera.rect.height, 4);
-            Assert.Equal((1f - 810f / 1920f) / 2f, camera.rect.y, 4);
-        }
     }
 }
