@@ -4,42 +4,13 @@ using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.MatchTests;
 
 namespace Game.Tests
 {
     public class AIOpponentTests
     {
         static GameManager Game { get { return GameManager._instance; } }
-        static PlayersDataHandler.Player Side(int id) { return Game._PlayersDataRef._Players[id]; }
-
-        static void Until(Session s, Func<bool> done, float max = 90f)
-        {
-            for (float t = 0f; t < max && !done(); t += 0.1f)
-            {
-                s.Do("wait 0.1");
-            }
-            Assert.True(done(), s.Output.ToString().Split('\n').Last(l => l.Length > 0));
-        }
-
-        static bool PlayersThrow()
-        {
-            return Game._GameState == eGameState.eRunning && Game._TurnToMakeThrow == eTurnToMakeThrow.Player
-                && Game._PlayersDataRef.GetCurrentPlayerID == 0 && Game._InputControllerRef.InputState == geInputState.Idle
-                && Game._InputControllerRef.CameraMovement == eCameraMovement.None && !Game._IsPopUpActivated;
-        }
-
-        // The player misses every throw until done holds.
-        static void MissUntil(Session s, Func<bool> done)
-        {
-            while (!done())
-            {
-                Until(s, () => PlayersThrow() || done());
-                if (!done())
-                {
-                    s.Do("swipe 540 500 540 1100");
-                }
-            }
-        }
 
         // Holds the video ad's answer until the test gives it, as an ad that plays for a while.
         class HeldVideoAds : ExternalInterfaceHandler
@@ -114,7 +85,7 @@ namespace Game.Tests
             {
                 s.Do("wait 1", "tap Play1On1But", "wait 1", "tap 2");
                 Until(s, () => Session.IsOpen("AIModeGamePlayScreen"), 30f);
-                MissUntil(s, () => Side(1)._NoOfThrows + Side(1)._NoOfSuccessThrows >= 2);
+                ThrowUntil(s, false, () => Side(1)._NoOfThrows + Side(1)._NoOfSuccessThrows >= 2);
                 s.Do("wait 1");
 
                 Assert.Equal(1, Side(1)._NoOfSuccessThrows);
@@ -138,7 +109,7 @@ namespace Game.Tests
             Session.Profile.RebuttalCount = 0;
             s.Do("tap PlayWinCashBut", "wait 1", "tap 15");
             Until(s, () => Session.IsOpen("AIModeGamePlayScreen"));
-            MissUntil(s, () => Game._PatternGenerator.GetTotalCups(1) == 1 && Game._PlayersDataRef.GetCurrentPlayerID == 1);
+            ThrowUntil(s, false, () => Game._PatternGenerator.GetTotalCups(1) == 1 && Game._PlayersDataRef.GetCurrentPlayerID == 1);
             Until(s, () => Host.FindAll<PongBallHandler>().Length > 0, 5f);
             s.Do("bounce");
 

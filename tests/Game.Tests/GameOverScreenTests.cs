@@ -2,28 +2,13 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.MatchTests;
 
 namespace Game.Tests
 {
     public class GameOverScreenTests
     {
         static GameManager Game { get { return GameManager._instance; } }
-
-        static void Until(Session s, Func<bool> done, float max = 90f)
-        {
-            for (float t = 0f; t < max && !done(); t += 0.1f)
-            {
-                s.Do("wait 0.1");
-            }
-            Assert.True(done(), s.Output.ToString().Split('\n').Last(l => l.Length > 0));
-        }
-
-        static bool PlayersThrow()
-        {
-            return Game._GameState == eGameState.eRunning && Game._TurnToMakeThrow == eTurnToMakeThrow.Player
-                && Game._PlayersDataRef.GetCurrentPlayerID == 0 && Game._InputControllerRef.InputState == geInputState.Idle
-                && Game._InputControllerRef.CameraMovement == eCameraMovement.None && !Game._IsPopUpActivated;
-        }
 
         // The 1-on-1 room "1" bets all the player's coins: its game over offers no rematch, also
         // once the coins are counted.
@@ -32,15 +17,7 @@ namespace Game.Tests
         {
             Session s = new Session().Do("wait 1", "tap Play1On1But", "wait 1", "tap 1");
             Until(s, () => Session.IsOpen("AIModeGamePlayScreen"), 30f);
-            while (!Session.IsOpen("GameOverScreen"))
-            {
-                Until(s, () => PlayersThrow() || Session.IsOpen("GameOverScreen"));
-                if (!Session.IsOpen("GameOverScreen"))
-                {
-                    s.Do("swipe 540 500 540 1100");
-                    s.Do("hit PlayerPattern/" + Host.GameObjects.Last(g => g.name == "PlayerPattern").transform.GetChild(0).name);
-                }
-            }
+            ThrowUntil(s, true, "GameOverScreen");
             s.Do("wait 4", "tap RematchBut", "wait 3");
 
             Assert.Contains("no button RematchBut", s.Output.ToString());

@@ -8,10 +8,10 @@ namespace Game.Tests
     public class MatchTests
     {
         static GameManager Game { get { return GameManager._instance; } }
-        static PlayersDataHandler.Player Side(int id) { return Game._PlayersDataRef._Players[id]; }
+        internal static PlayersDataHandler.Player Side(int id) { return Game._PlayersDataRef._Players[id]; }
 
         // Frames, a tenth of a second at a time, until done holds (at most max seconds).
-        static void Until(Session s, Func<bool> done, float max = 90f)
+        internal static void Until(Session s, Func<bool> done, float max = 90f)
         {
             for (float t = 0f; t < max && !done(); t += 0.1f)
             {
@@ -20,7 +20,7 @@ namespace Game.Tests
             Assert.True(done(), s.Output.ToString().Split('\n').Last(l => l.Length > 0));
         }
 
-        static bool PlayersThrow()
+        internal static bool PlayersThrow()
         {
             return Game._GameState == eGameState.eRunning && Game._TurnToMakeThrow == eTurnToMakeThrow.Player
                 && Game._PlayersDataRef.GetCurrentPlayerID == 0 && Game._InputControllerRef.InputState == geInputState.Idle
@@ -29,7 +29,7 @@ namespace Game.Tests
 
         // The player's next throw: a swipe up the screen and, for a hit, the ball in the first cup
         // still standing on the far rack.
-        static void Throw(Session s, bool hit)
+        internal static void Throw(Session s, bool hit)
         {
             Until(s, PlayersThrow);
             s.Do("swipe 540 500 540 1100");
@@ -42,12 +42,12 @@ namespace Game.Tests
         }
 
         // Throws until the screen opens, or until done holds.
-        static void ThrowUntil(Session s, bool hit, string screen)
+        internal static void ThrowUntil(Session s, bool hit, string screen)
         {
             ThrowUntil(s, hit, () => Session.IsOpen(screen));
         }
 
-        static void ThrowUntil(Session s, bool hit, Func<bool> done)
+        internal static void ThrowUntil(Session s, bool hit, Func<bool> done)
         {
             while (!done())
             {
