@@ -71,8 +71,8 @@ public class AIController : MonoBehaviour
     private string OpponentName;
     private string LastNameFChar;
 
-    int i;
-    int j;
+    int miShuffleRoll;
+    int miPreviousShuffleRoll;
     int CupsSuffled;
 
     public bool isEditMode = false;
@@ -739,10 +739,10 @@ public class AIController : MonoBehaviour
                 {
                     UIHandler.Instance._MultiPlayerGamePlayRef.OpponentShuffleStatus(true);
 
-                    i = Random.Range(0, 2);
-                    if (i.Equals(1) && i != j)
+                    miShuffleRoll = Random.Range(0, 2);
+                    if (miShuffleRoll.Equals(1) && miShuffleRoll != miPreviousShuffleRoll)
                     {
-                        j = i;
+                        miPreviousShuffleRoll = miShuffleRoll;
                         CupsSuffled = tTotalCupsInPlay;
                         StartCoroutine("DoRacking", 1);
                         UIHandler.Instance._MultiPlayerGamePlayRef.OpponentShuffleStatus(false);
@@ -750,7 +750,7 @@ public class AIController : MonoBehaviour
                     }
                     else
                     {
-                        j = 0;
+                        miPreviousShuffleRoll = 0;
                         GetThrowType(Random.Range(0.9f, 3f));
                     }
                 }
@@ -855,7 +855,7 @@ public class AIController : MonoBehaviour
         if (str == null)
             return v3;
 
-        string[] delimeters = new string[3];
+        string[] numberStrings = new string[3];
         string[] str1 = str.Split(new char[] { ',' });
 
         float[] fl = new float[3];
@@ -866,12 +866,12 @@ public class AIController : MonoBehaviour
             tIndex = s.Length - 4;
             if (tIndex < 0)
                 tIndex = 0;
-            delimeters[j] = s.Substring(4, tIndex);
+            numberStrings[j] = s.Substring(4, tIndex);
             j++;
         }
 
         j = 0;
-        foreach (string s in delimeters)
+        foreach (string s in numberStrings)
         {
             fl[j] = float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
             j++;
