@@ -828,7 +828,7 @@ public class AIController : MonoBehaviour
                         {
                             GameManager._instance.setControlActivationStatus(true);
                             FlickHandler ls_flick = new FlickHandler();
-                            ls_flick.ForceFactorial = (float)mCurrentAISamples.list[mSampleIndex].GetField("_samples").list[mSampleValuesIndex].GetField("_forceAdjustFactor").n;
+                            ls_flick.ForceFactorial = mCurrentAISamples.list[mSampleIndex].GetField("_samples").list[mSampleValuesIndex].GetField("_forceAdjustFactor").n;
                             pos.x = (pos.x * -1.0f) - 0.046f;
                             pos.y = pos.y + 0.15f;
                             pos.z = pos.z * -1.0f;

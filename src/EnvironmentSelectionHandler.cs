@@ -38,7 +38,7 @@ public class EnvironmentSelectionHandler : MonoBehaviour
             Destroy(mEnivironmentPrefab);
         }
 
-        mEnivironmentPrefab = (GameObject)Instantiate(_Environments[mCurrentEnvID]);
+        mEnivironmentPrefab = Instantiate(_Environments[mCurrentEnvID]);
         mTable = mEnivironmentPrefab.GetComponent<Environment>().GetTable;
 
         SetUsingTable(PlayerPrefs.GetInt("UsingTableID"));
@@ -70,7 +70,7 @@ public class EnvironmentSelectionHandler : MonoBehaviour
         {
             Destroy(mEnivironmentPrefab);
         }
-        mEnivironmentPrefab = (GameObject)Instantiate(_Environments[id]);
+        mEnivironmentPrefab = Instantiate(_Environments[id]);
         id++;
     }
 }
