@@ -135,10 +135,10 @@ public class AdjustCameraViewPort : MonoBehaviour
 		// now do calculations
 		if (shouldUseWidth)
 		{
-			// Example with a 4:3 ratio on a 1024x1024 screen: gn is 768, hx is 0.75, and the rect
+			// Example with a 4:3 ratio on a 1024x1024 screen: newWidth is 768, hx is 0.75, and the rect
 			// gets y 0.125 and height 0.75.
-			float gn = (float)Screen.width / mfRequiredRatio;
-			float hx = gn / Screen.height; // if this is < 1 then it's OK
+			float newWidth = (float)Screen.width / mfRequiredRatio;
+			float hx = newWidth / Screen.height; // if this is < 1 then it's OK
 			float pt = hx * mOriginalViewRect.height;
 			mCamera.rect = new Rect(mOriginalViewRect.x, ((1f - hx) / 2f) + (mOriginalViewRect.y * hx), mOriginalViewRect.width, pt);
 			
