@@ -377,8 +377,7 @@ public class AIController : MonoBehaviour
             int tRandom = Random.Range(0, pArrayLength);
 
             int value1 = array[(tRandom + 1) % pArrayLength];
-            int tempValue = array[i];
-            array[(tRandom + 1) % pArrayLength] = tempValue;
+            array[(tRandom + 1) % pArrayLength] = array[i];
             array[i] = value1;
         }
 
@@ -544,8 +543,7 @@ public class AIController : MonoBehaviour
 
         for (mainIndex = 0; mainIndex < tBlocksRequireForSets.Length; mainIndex++)
         {
-            int[] tArr = new int[tBlocksRequireForSets[mainIndex]];
-            tArr = ArrageStes(tArr.Length);
+            int[] tArr = ArrageStes(tBlocksRequireForSets[mainIndex]);
 
             for (int i = 0; i < tArr.Length; i++)
             {
