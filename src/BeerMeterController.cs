@@ -48,7 +48,7 @@ public class BeerMeterController : MonoBehaviour
         {
             gameManagerRef._MultiPlayerBeerMeterControllerRef = this;
         }
-        mChangingSpeed = 00.1f;
+        mChangingSpeed = 0.1f;
         mMultiPlayerAdjustFactor = 1.0f / _BeerRange;
     }
 
