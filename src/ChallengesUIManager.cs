@@ -125,7 +125,7 @@ public class ChallengesUIMAnager : GuiItemsManagerExtended
 
     void InitializeData()
     {
-        int tempInt = 0;
+        int tLastUnlockedIndex = 0;
 
         for (int i = 0; i < _BGs.Length; i++)
         {
@@ -140,7 +140,7 @@ public class ChallengesUIMAnager : GuiItemsManagerExtended
                     _InfoImg[i - 1].gameObject.SetActive(true);
                 }
 
-                tempInt = i;
+                tLastUnlockedIndex = i;
 
                 _BGs[i].sprite = ChallengBG;
                 _InfoImg[i].gameObject.SetActive(false);
@@ -166,7 +166,7 @@ public class ChallengesUIMAnager : GuiItemsManagerExtended
             _InfoImg[_BGs.Length - 1].gameObject.SetActive(true);
         }
 
-        _scrollRef.SetInitialScrollPos(tempInt);
+        _scrollRef.SetInitialScrollPos(tLastUnlockedIndex);
 
         var lPlayerProfilerHandler = GameManager._instance._PlayerProfilerHandlerRef;
         _PlayerImage.sprite = lPlayerProfilerHandler.PlayerImage;
@@ -310,33 +310,33 @@ public class ChallengesUIMAnager : GuiItemsManagerExtended
     }
     public void ChangeBulletInfo()
     {
-        int temp = Mathf.FloorToInt(_scrollBarRef.value * _EntryCoins.Length);
+        int tRoomIndex = Mathf.FloorToInt(_scrollBarRef.value * _EntryCoins.Length);
 
-        if (temp < _Dots.Length && temp != mPreviousActivedDotID)
+        if (tRoomIndex < _Dots.Length && tRoomIndex != mPreviousActivedDotID)
         {
-            _Dots[temp].color = _DotEnableColor;
+            _Dots[tRoomIndex].color = _DotEnableColor;
             if (mPreviousActivedDotID >= 0)
             {
                 _Dots[mPreviousActivedDotID].color = _DotDisableColor;
             }
-            mPreviousActivedDotID = temp;
-            SettledRoomID = temp;
+            mPreviousActivedDotID = tRoomIndex;
+            SettledRoomID = tRoomIndex;
         }
-        if (temp.Equals(0))
+        if (tRoomIndex.Equals(0))
         {
             _LeftArrow.SetActive(false);
         }
-        else if (temp.Equals(14))
+        else if (tRoomIndex.Equals(14))
         {
             _RightArrow.SetActive(false);
         }
 
-        if (temp > 0)
+        if (tRoomIndex > 0)
         {
             _LeftArrow.SetActive(true);
 
         }
-        if (temp < 14)
+        if (tRoomIndex < 14)
         {
             _RightArrow.SetActive(true);
         }
