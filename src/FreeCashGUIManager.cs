@@ -310,7 +310,7 @@ public class FreeCashGUIManager : GuiItemsManagerExtended
         switch (pItem.name) //Switch Case on Selected UI
 		{
             case "FreeCoins":
-                GameManager._instance._PlayerProfilerHandlerRef.UpdateTotalEarnings((Int64)250);
+                GameManager._instance._PlayerProfilerHandlerRef.UpdateTotalEarnings(250);
                 GameManager._instance._PlayerProfilerHandlerRef.PlayerTotalCoins += 250;
 				OnGiftCollected ();
 				SoundManager.Instance.PlaySFX ("Coins Added");
@@ -402,7 +402,7 @@ public class FreeCashGUIManager : GuiItemsManagerExtended
 			switch (requestedId) 
 			{
 			case "1":
-				GameManager._instance._PlayerProfilerHandlerRef.UpdateTotalEarnings((Int64)500);
+				GameManager._instance._PlayerProfilerHandlerRef.UpdateTotalEarnings(500);
 				GameManager._instance._PlayerProfilerHandlerRef.PlayerTotalCoins += 500;
 				SoundManager.Instance.PlaySFX ("Coins Added");
 				OnVideoAddSuccess ();

@@ -463,7 +463,7 @@ public class GameManager : MonoBehaviour
     {
         _InputControllerRef.ScriptStatus(false);
 
-        if ((bool)UIHandler.Instance._MultiPlayerGamePlayRef)
+        if (UIHandler.Instance._MultiPlayerGamePlayRef)
             UIHandler.Instance._MultiPlayerGamePlayRef.ScriptStatus(false);
     }
 
@@ -471,7 +471,7 @@ public class GameManager : MonoBehaviour
     {
         _InputControllerRef.ScriptStatus(true);
 
-        if ((bool)UIHandler.Instance._MultiPlayerGamePlayRef)
+        if (UIHandler.Instance._MultiPlayerGamePlayRef)
             UIHandler.Instance._MultiPlayerGamePlayRef.ScriptStatus(true);
     }
 

@@ -175,7 +175,7 @@ public class InputControl : FlickHandler
         mPlayer = null;
         GameManager._instance._TurnToMakeThrow = eTurnToMakeThrow.Player;
         EnableHand();
-        mPlayer = Instantiate(_PlayerBall) as GameObject;
+        mPlayer = Instantiate(_PlayerBall);
         mPlayer.transform.position = _tFlickObject.transform.position;
         ActivateUserControl(mPlayer.transform, UserCam.transform, _tTargetPos.position);
         InitInputState(geInputState.Idle);
@@ -305,7 +305,7 @@ public class InputControl : FlickHandler
                                 mIsReachedMaxDistance = false;
                                 GameManager._instance._TurnToMakeThrow = eTurnToMakeThrow.Player;
 
-                                FingerSwipeParticleRef = Instantiate(_FingerSwipeParticle) as GameObject;
+                                FingerSwipeParticleRef = Instantiate(_FingerSwipeParticle);
                                 FingerSwipeParticleRef.transform.position = mv3StartPoint;
                                 InitInputState(geInputState.Hold);
                             }
@@ -754,7 +754,7 @@ public class InputControl : FlickHandler
         }
         if (pIsHit)
         {
-            mPlayer = Instantiate(_PlayerBall) as GameObject;
+            mPlayer = Instantiate(_PlayerBall);
             mPlayer.transform.position = _tAIFlickObj.position;
             ActivateUserControl(mPlayer.transform, UserCam.transform, _tTargetPos.position);
 
@@ -771,7 +771,7 @@ public class InputControl : FlickHandler
         {
             GameManager._instance.setControlActivationStatus(true);
 
-            mPlayer = Instantiate(_PlayerBall) as GameObject;
+            mPlayer = Instantiate(_PlayerBall);
 
             mPlayer.transform.position = _tAIFlickObj.position;
             ActivateUserControl(mPlayer.transform, UserCam.transform, _tTargetPos.position);
@@ -783,7 +783,7 @@ public class InputControl : FlickHandler
 
     public GameObject GetOtherPlayerObject()
     {
-        GameObject playerInstance = Instantiate(_PlayerBall) as GameObject;
+        GameObject playerInstance = Instantiate(_PlayerBall);
         DisableAIBall();
         if (GameManager._instance._GameMode == eGameMode.PlayWinCash || GameManager._instance._GameMode == eGameMode.Play1On1)
         {
