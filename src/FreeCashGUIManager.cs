@@ -487,13 +487,10 @@ public class FreeCashGUIManager : GuiItemsManagerExtended
 	IEnumerator inst (GameObject pRefObject, float time)
 	{
 		yield return new WaitForSeconds (time);
-		GameObject go = null;
-		GameObject refObj = null;
-		refObj = pRefObject;
-		go = Instantiate (refObj) as GameObject;
-		go.transform.parent = (refObj.transform.parent.parent.parent).parent.parent;
-		go.transform.position = refObj.transform.position;
-		go.transform.localScale = refObj.transform.localScale;
+		GameObject go = Instantiate (pRefObject);
+		go.transform.parent = pRefObject.transform.parent.parent.parent.parent.parent;
+		go.transform.position = pRefObject.transform.position;
+		go.transform.localScale = pRefObject.transform.localScale;
 		go.SetActive (true);
     }
 	

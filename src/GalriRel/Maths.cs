@@ -11,8 +11,7 @@ namespace GalriRel
             float pAngleCosVal = Mathf.Cos(Mathf.Deg2Rad * pInclinedPlaneAngle);
             float Rnum = InclinedRange * pGravity * pAngleCosVal * pAngleCosVal;
 
-            float Rdenom = 0;
-            Rdenom = (Mathf.Sin(Mathf.Deg2Rad * (2.0f * pProjectileAngleFrmPlane + pInclinedPlaneAngle)) - Mathf.Sin(Mathf.Deg2Rad * pInclinedPlaneAngle));
+            float Rdenom = Mathf.Sin(Mathf.Deg2Rad * (2.0f * pProjectileAngleFrmPlane + pInclinedPlaneAngle)) - Mathf.Sin(Mathf.Deg2Rad * pInclinedPlaneAngle);
 
             pInclinedPlaneDir = Quaternion.AngleAxis(pProjectileAngleFrmPlane, -pNormalAxis) * pInclinedPlaneDir.normalized;
 
