@@ -87,15 +87,15 @@ public class GUIAnimator : MonoBehaviour {
 				mActionList.Add (mMoveToAction);
 			}
 
-			Vector2 mSixeDiff = mTargetAnimationState._Size - mRectTransform.sizeDelta;
-			if (Vector2.SqrMagnitude (mSixeDiff) >= 0.001f) {
+			Vector2 mSizeDiff = mTargetAnimationState._Size - mRectTransform.sizeDelta;
+			if (Vector2.SqrMagnitude (mSizeDiff) >= 0.001f) {
 				CRTChangeSizeTo mChangeSizeToAction = CRTChangeSizeTo.ChangeSizeTo (mRectTransform, mTargetAnimationState._Size, mfAnimationTime);
 				mActionList.Add (mChangeSizeToAction);
 			}
 
-			Vector2 mAnchorMingDiff = mTargetAnimationState._AnchorMin - mRectTransform.anchorMin;
+			Vector2 mAnchorMinDiff = mTargetAnimationState._AnchorMin - mRectTransform.anchorMin;
 			Vector2 mAnchorMaxDiff = mTargetAnimationState._AnchorMax - mRectTransform.anchorMax;
-			if (Vector2.SqrMagnitude (mAnchorMingDiff) >= 0.001f
+			if (Vector2.SqrMagnitude (mAnchorMinDiff) >= 0.001f
 				|| Vector2.SqrMagnitude (mAnchorMaxDiff) >= 0.001f) {
 				CRTAnchorTo mChangeAnchorTo = CRTAnchorTo.ChangeAnchorTo (mRectTransform, mTargetAnimationState._AnchorMin, mTargetAnimationState._AnchorMax, mfAnimationTime);
 				mActionList.Add (mChangeAnchorTo);
@@ -248,9 +248,9 @@ public class GUIAnimator : MonoBehaviour {
 	/// order.
 	/// </summary>
 	public void RemoveAnimationState( eAnimatedStateType pType){
-		GUIAnimationState pPickedState = GetAnimationStateWithType (pType);
+		GUIAnimationState mPickedState = GetAnimationStateWithType (pType);
 
-		if ( pPickedState!= null) {
+		if ( mPickedState!= null) {
 			_EditorStateExisting = false;
 			GUIAnimationState[] mTempData = _GUIAnimationState;
 			_GUIAnimationState = new GUIAnimationState[mTempData.Length - 1];

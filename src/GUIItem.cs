@@ -22,9 +22,9 @@ public class GUIItem : MonoBehaviour {
 		return new Color( 1.0f, 1.0f, 1.0f, 1.0f);
 	}
 	public virtual void LoadAnimationStateType( eAnimatedStateType pType){
-		GUIAnimator mAnimatonr = this.GetComponent<GUIAnimator> ();
-		if (mAnimatonr != null) {
-			mAnimatonr.LoadAnimationStateWithType (pType);
+		GUIAnimator mAnimator = this.GetComponent<GUIAnimator> ();
+		if (mAnimator != null) {
+			mAnimator.LoadAnimationStateWithType (pType);
 		}
 	}
 	public virtual void SetGUIItemManager( GUIItemsManager pManager){
@@ -42,17 +42,17 @@ public class GUIItem : MonoBehaviour {
 		// Yields 0 or 1; without a GUIAnimator, or with no stored pose of pType, nothing runs and
 		// pAction is never called.
 		int mAnimates = 0;
-		GUIAnimator mAnimatonr = this.GetComponent<GUIAnimator> ();
-		if (mAnimatonr != null && mAnimatonr.AnimateToState( pType, pAction, pbImmediate)) {
+		GUIAnimator mAnimator = this.GetComponent<GUIAnimator> ();
+		if (mAnimator != null && mAnimator.AnimateToState( pType, pAction, pbImmediate)) {
 			mAnimates++;
 		}
 
 		return mAnimates;
 	}
 	public virtual void SetAnimationStateWithType( eAnimatedStateType pType){
-		GUIAnimator mAnimatonr = this.GetComponent<GUIAnimator> ();
-		if (mAnimatonr != null) {
-			mAnimatonr.SetAnimationStateWithType (pType);
+		GUIAnimator mAnimator = this.GetComponent<GUIAnimator> ();
+		if (mAnimator != null) {
+			mAnimator.SetAnimationStateWithType (pType);
 		}
 	}
 }

@@ -32,9 +32,9 @@ public class GUIItemPanel : GUIItem {
 		}
 	}
 	public override void LoadAnimationStateType( eAnimatedStateType pType){
-		GUIAnimator mAnimatonr = this.GetComponent<GUIAnimator> ();
-		if (mAnimatonr != null) {
-			mAnimatonr.LoadAnimationStateWithType (pType);
+		GUIAnimator mAnimator = this.GetComponent<GUIAnimator> ();
+		if (mAnimator != null) {
+			mAnimator.LoadAnimationStateWithType (pType);
 		}
 
 		// Rebuilt here so the list matches the current children, including when Awake has not run.
@@ -69,8 +69,8 @@ public class GUIItemPanel : GUIItem {
 		// the returned count tells the caller how many calls to wait for. Example: a panel with
 		// its own animator and two animated children returns 3.
 		int mAnimates = 0;
-		GUIAnimator mAnimatonr = this.GetComponent<GUIAnimator> ();
-		if (mAnimatonr != null && mAnimatonr.AnimateToState( pType, pAction, pbImmediate)) {
+		GUIAnimator mAnimator = this.GetComponent<GUIAnimator> ();
+		if (mAnimator != null && mAnimator.AnimateToState( pType, pAction, pbImmediate)) {
 			mAnimates++;
 		}
 		for (int i = 0; i < _ChildObjects.Length; i++) {
