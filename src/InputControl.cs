@@ -686,11 +686,11 @@ public class InputControl : FlickHandler
         }
         NearbyObjects.Clear();
         Collider[] colliders = Physics.OverlapSphere(pCenter, pRadius);
-        foreach (Collider go in colliders)
+        foreach (Collider collider in colliders)
         {
-            if (go.name.Contains("Sphere"))
+            if (collider.name.Contains("Sphere"))
             {
-                NearbyObjects.Add(go.gameObject);
+                NearbyObjects.Add(collider.gameObject);
             }
         }
         if (NearbyObjects.Count > 0)

@@ -21,13 +21,13 @@ public class InternetConnectivityHandler : MonoBehaviour
     IEnumerator CheckInternet()
     {
         bool hasConnection = true;
-        WWW jsonFileLink = new WWW("https://www.google.com");
-        yield return jsonFileLink;
-        if (!string.IsNullOrEmpty(jsonFileLink.error))
+        WWW request = new WWW("https://www.google.com");
+        yield return request;
+        if (!string.IsNullOrEmpty(request.error))
         {
             hasConnection = false;
         }
-        jsonFileLink.Dispose();
+        request.Dispose();
         if (hasConnection)
         {
             hasInternetConnection = true;
