@@ -25,8 +25,8 @@ public enum eGameState
     ePlayerWin
 }
 
-// Classic first: PatternGeneratior:110 gives the full rack only to Classic, which nothing assigns;
-// Normal, the regular round MultiPlayerGamePlayManager:629 resets to, is the same value.
+// Classic first: PatternGeneratior.LoadPattern gives the full rack only to Classic, which nothing assigns;
+// Normal, the regular round MultiPlayerGamePlayManager.OnDisable resets to, is the same value.
 public enum eGameRunningType
 {
     Classic,
@@ -54,7 +54,7 @@ public enum PlayControl
     eNormalControl
 }
 
-// Activate first: arcade never sets it and InputControl:250 stops the input on Deactivate.
+// Activate first: arcade never sets it and InputControl.Update stops the input on Deactivate.
 public enum eInputControlState
 {
     Activate,
@@ -111,7 +111,7 @@ public enum ePatternType
     etriangular
 }
 
-// None first: PowerUpsHandler:37 makes the array and :158 fills only None slots.
+// None first: PowerUpsHandler.Start makes the array and SetPowerUpType fills only None slots.
 public enum ePowerupType
 {
     None,
@@ -119,7 +119,7 @@ public enum ePowerupType
     Medicine
 }
 
-// PlayerSamples first: nothing assigns mAIType, and AIController:795-801 only ever leaves PlayerSamples.
+// PlayerSamples first: nothing assigns mAIType, and AIController.SelectThrowType only ever leaves PlayerSamples.
 public enum eAIType
 {
     PlayerSamples,
@@ -163,7 +163,7 @@ public enum eGameplayScreenType
     OnlineMultiplayer
 }
 
-// ToString() is the sound's name (MultiPlayerGamePlayManager:99,343).
+// ToString() is the sound's name (MultiPlayerGamePlayManager.Start and OnSelectedEvent).
 public enum eSoundNames
 {
     ButtonClick,
@@ -251,8 +251,8 @@ public enum eGUI_ITEM_TYPE
     Toggle
 }
 
-// Saved as an int (TimeBonusHandler:131,152); the order of the switches at TimeBonusHandler:44-62
-// and DailyBonusHandler:107-174.
+// Saved as an int (TimeBonusHandler.SaveData and GetData); the order is that of the switches in the UpdateUI
+// of TimeBonusHandler and DailyBonusHandler.
 public enum DailyBonusStatus
 {
     Available,
