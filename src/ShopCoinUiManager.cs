@@ -207,7 +207,7 @@ public class ShopCoinUiManager : GuiItemsManagerExtended
     {
         yield return new WaitForSeconds(time);
         GameObject go = null;
-        go = Instantiate(mAnimatedCoinObj) as GameObject;
+        go = Instantiate(mAnimatedCoinObj);
         go.GetComponent<CoinAnimatios>()._Target = UIHandler.Instance._ShopScreenRef._CoinAnimTargetImage.gameObject;
         go.transform.parent = mAnimatedCoinObj.transform.parent.parent;
         go.transform.position = pStartObj;

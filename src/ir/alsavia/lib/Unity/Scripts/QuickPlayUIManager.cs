@@ -350,7 +350,7 @@ namespace ir.alsavia.lib.Unity.Scripts {
 					}
 					else
 					{
-						LoadNewScreen((string)(null), "ReviveOutOfTimeScreen", UIHandler.Instance.PopUpScreenManager);
+						LoadNewScreen(null, "ReviveOutOfTimeScreen", UIHandler.Instance.PopUpScreenManager);
 						mIsReviveUsed = true;
 					}
 
@@ -465,7 +465,7 @@ namespace ir.alsavia.lib.Unity.Scripts {
 					if (mNoOfRackingsUsed == 0) {
 						if (JGameHandler.Instance._GameModeObj == JGameHandler.GameMode.NormalScene)
 						{
-							LoadNewScreen((string)(null), "OutOfResuffleScreen", UIHandler.Instance.PopUpScreenManager);
+							LoadNewScreen(null, "OutOfResuffleScreen", UIHandler.Instance.PopUpScreenManager);
 							_ScreenManager.DisableInput ();
 						}
 						
@@ -604,7 +604,7 @@ namespace ir.alsavia.lib.Unity.Scripts {
 		}
 
 		private void BackButtonActions() {
-			LoadNewScreen((string)(null), "ArcadePauseScreen", UIHandler.Instance.PopUpScreenManager);
+			LoadNewScreen(null, "ArcadePauseScreen", UIHandler.Instance.PopUpScreenManager);
 		}
 
 		public override void OnBackButtonPressed() {
