@@ -100,8 +100,7 @@ public class TimedBonusHandler : MonoBehaviour
             return 0;
         }
 
-        string refDate = strLastSavedDate;
-        DateTime oldDate = Convert.ToDateTime(refDate, CultureInfo.InvariantCulture);
+        DateTime oldDate = Convert.ToDateTime(strLastSavedDate, CultureInfo.InvariantCulture);
         DateTime newDate = System.DateTime.Now;
 
         TimeSpan span = newDate.Subtract(oldDate);

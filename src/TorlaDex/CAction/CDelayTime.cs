@@ -26,8 +26,7 @@ namespace TorlaDex.CAction
         public override CAction reverseAction()
         {
             // This is a new instance rather than this one, so both can run separately.
-            var action = Delay(_Duration);
-            return action;
+            return Delay(_Duration);
         }
 
     }

@@ -144,8 +144,7 @@ namespace TorlaDex.CAction
             {
                 actions[i] = marrActions[miActionCount - i - 1].reverseAction();
             }
-            var action = SequenceWithActions(actions);
-            return action;
+            return SequenceWithActions(actions);
         }
     }
 }
