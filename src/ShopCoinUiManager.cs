@@ -203,14 +203,14 @@ public class ShopCoinUiManager : GuiItemsManagerExtended
             StartCoroutine(InstantiateAnimatedCoins(pStartPos,i * 0.08f));
         }
     }
-    IEnumerator InstantiateAnimatedCoins(Vector3 pStartObj,float time)
+    IEnumerator InstantiateAnimatedCoins(Vector3 pStartPos,float time)
     {
         yield return new WaitForSeconds(time);
         GameObject go = null;
         go = Instantiate(mAnimatedCoinObj);
         go.GetComponent<CoinAnimatios>()._Target = UIHandler.Instance._ShopScreenRef._CoinAnimTargetImage.gameObject;
         go.transform.parent = mAnimatedCoinObj.transform.parent.parent;
-        go.transform.position = pStartObj;
+        go.transform.position = pStartPos;
         go.transform.localScale = mAnimatedCoinObj.transform.localScale;
         go.SetActive(true);
     }
