@@ -72,10 +72,10 @@ public class SoundManagerImplementation : MonoBehaviour
         if (mBGMusicPlayer != null)
             StartCoroutine(mBGMusicPlayer.PlaySound(pString));
     }
-    public void SetBGVolume(float pSfxVolume)
+    public void SetBGVolume(float pBGVolume)
     {
         if (mBGMusicPlayer != null)
-            mBGMusicPlayer.Volume = pSfxVolume;
+            mBGMusicPlayer.Volume = pBGVolume;
     }
     public float GetBGVolume()
     {
