@@ -553,8 +553,7 @@ public class PlayerProfilerHandler : MonoBehaviour
         CreatePlayerProfileJson.AddField("ChallengesTutorialStatus", true);
         CreatePlayerProfileJson.AddField("ShuffelPressStatus", true);
         CreatePlayerProfileJson.AddField("EasyMode", true);
-        string k = CreatePlayerProfileJson.print();
-        PlayerPrefs.SetString("PlayerProfile", k);
+        PlayerPrefs.SetString("PlayerProfile", CreatePlayerProfileJson.print());
         PlayerPrefs.Save();
         LoadPlayerData();
     }
@@ -575,10 +574,10 @@ public class PlayerProfilerHandler : MonoBehaviour
             this._playerProfile.TotalGamesPlayed = (int)playerData.GetField("TotalGamesPlayed").n;
             this._playerProfile.TotalGamesOwn = (int)playerData.GetField("TotalGamesOwn").n;
             this._playerProfile.OneOnOneWinCount = (int)playerData.GetField("OneOnOneWinCount").n;
-            long x = (long)playerData.GetField("TotalEarnings").n;
-            if (x < 0)
-                x = -x;
-            _playerProfile.TotalEarnings = x;
+            long totalEarnings = (long)playerData.GetField("TotalEarnings").n;
+            if (totalEarnings < 0)
+                totalEarnings = -totalEarnings;
+            _playerProfile.TotalEarnings = totalEarnings;
             this._playerProfile.PreviousLevelTarget = (int)playerData.GetField("PreviousLevelTarget").n;
             this._playerProfile.WinStreak = (int)playerData.GetField("WinStreak").n;
             this._playerProfile.ChallengesCleared = (int)playerData.GetField("ChallengesCleared").n;
@@ -611,10 +610,10 @@ public class PlayerProfilerHandler : MonoBehaviour
             }
             else
             {
-                long k = (long)playerData.GetField("coins").n;
-                if (k < 0)
-                    k = -k;
-                this._playerProfile.coins = k;
+                long coins = (long)playerData.GetField("coins").n;
+                if (coins < 0)
+                    coins = -coins;
+                this._playerProfile.coins = coins;
                 this._playerProfile.TablesUnlockedStatus = playerData.GetField("TablesUnlockedStatus") + string.Empty;
                 this._playerProfile.AchievementUnlockedStatus = playerData.GetField("AchievementUnlockedStatus") + string.Empty;
             }
@@ -701,8 +700,7 @@ public class PlayerProfilerHandler : MonoBehaviour
         savePlayerProfileJson.AddField("ShuffelPressStatus", _playerProfile.ShuffelPressStatus);
         savePlayerProfileJson.AddField("EasyMode", _playerProfile.EasyMode);
 
-		string c = savePlayerProfileJson.print();
-        PlayerPrefs.SetString("PlayerProfile", c);
+        PlayerPrefs.SetString("PlayerProfile", savePlayerProfileJson.print());
         PlayerPrefs.Save();
     }
 
@@ -860,9 +858,9 @@ public class PlayerProfilerHandler : MonoBehaviour
         if (PlayerPrefs.HasKey("GamePausedTime"))
         {
             string _pausedTime = PlayerPrefs.GetString("GamePausedTime");
-            long long1 = long.Parse(_pausedTime);
-            long long2 = DateTime.Now.Ticks;
-            long differenceTicks = long2 - long1;
+            long pausedTicks = long.Parse(_pausedTime);
+            long currentTicks = DateTime.Now.Ticks;
+            long differenceTicks = currentTicks - pausedTicks;
             timeDiffrenceInSeconds = (int)(differenceTicks / 10000000);
             if (timeDiffrenceInSeconds > BackgroundWaitingTimeInSeconds)
             {
