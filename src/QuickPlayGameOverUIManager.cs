@@ -95,8 +95,7 @@ public class QuickPlayGameOverUIManager : GuiItemsManagerExtended
 
     public void BrariroPostScoreCalling()
     {
-        PlayersController _PlayersDataRef_1 = GameManager._instance._PlayersDataRef;
-        int score = _PlayersDataRef_1.GetTotalScore;
+        int score = GameManager._instance._PlayersDataRef.GetTotalScore;
         Debug.Log("BrariroPostScoreCalled");
         Debug.Log("BrariroPostScoreCalled" + score);
         FentaNorHandler.Instance.fentaNorPostScore(score);
@@ -126,7 +125,7 @@ public class QuickPlayGameOverUIManager : GuiItemsManagerExtended
             t4.SetActive(false);
         }
         Debug.Log("Start Game Over Quick Play");
-        PlayersController _PlayersDataRef_1 = GameManager._instance._PlayersDataRef;
+        PlayersController playersData = GameManager._instance._PlayersDataRef;
 
         BeginEntry(null);
 
@@ -151,11 +150,11 @@ public class QuickPlayGameOverUIManager : GuiItemsManagerExtended
         {
             ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_Banner_Top_Ads, string.Empty);
         }
-        if (_PlayersDataRef_1.GetTotalScore > 0)
+        if (playersData.GetTotalScore > 0)
          {
-             ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Send_Score, _PlayersDataRef_1.GetTotalScore.ToString());
+             ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Send_Score, playersData.GetTotalScore.ToString());
          }
-        if (_PlayersDataRef_1.GetTotalScore == 500)
+        if (playersData.GetTotalScore == 500)
         {
             AchievementHandler.Instance.Achievements[14].SendAchievementData();
         }
@@ -175,14 +174,14 @@ public class QuickPlayGameOverUIManager : GuiItemsManagerExtended
 
     private void InitilizeData()
     {
-        PlayersController _PlayersDataRef_1 = GameManager._instance._PlayersDataRef;
-        int totalHits = _PlayersDataRef_1.TotalNoOfHits;
+        PlayersController playersData = GameManager._instance._PlayersDataRef;
+        int totalHits = playersData.TotalNoOfHits;
         GameManager._instance._ArcadeBeerMeterControllerRef = null;
-        int totalThrows = _PlayersDataRef_1.TotalNoOfThrows;
-        int score = _PlayersDataRef_1.GetTotalScore;
+        int totalThrows = playersData.TotalNoOfThrows;
+        int score = playersData.GetTotalScore;
         int streak = GameManager._instance._PlayerProfilerHandlerRef.ContinousStreakSession;
         int BestScore = GameManager._instance._PlayerProfilerHandlerRef.PlayerArcadeBestScore;
-		int noOfBounceShots = _PlayersDataRef_1.NoOfBounceShots;
+		int noOfBounceShots = playersData.NoOfBounceShots;
 
         _Score.text = score + "";
         if (score > BestScore)
@@ -195,7 +194,7 @@ public class QuickPlayGameOverUIManager : GuiItemsManagerExtended
             _BestScore.text = BestScore + "";
         }
 
-		_PerfectShots.text = "PERFECT SHOTS : " + (totalHits - (noOfBounceShots+ _PlayersDataRef_1.NoOfCupsRemoved));
+		_PerfectShots.text = "PERFECT SHOTS : " + (totalHits - (noOfBounceShots+ playersData.NoOfCupsRemoved));
         _BounceShots.text = "BOUNCE SHOTS : " + noOfBounceShots;
         _ContStreakText.text = "CONT. STREAK : " + streak;
         GameManager._instance._PlayerProfilerHandlerRef.TotalThrows += GameManager._instance._PlayerProfilerHandlerRef.NoOfThrowInSession;
@@ -235,15 +234,15 @@ public class QuickPlayGameOverUIManager : GuiItemsManagerExtended
                     break;
                    
                 }
-                PlayerProfilerHandler _PlayerProfilerHandlerRef_1 = GameManager._instance._PlayerProfilerHandlerRef;
+                PlayerProfilerHandler playerProfiler = GameManager._instance._PlayerProfilerHandlerRef;
                 if (JGameHandler.Instance._GameModeObj == JGameHandler.GameMode.FentaNorScene)
                 {
-                    _PlayerProfilerHandlerRef_1.PlayerShuffleCount = 5;
+                    playerProfiler.PlayerShuffleCount = 5;
                 }
-                GameManager GameManager_1 = GameManager._instance;
-                GameManager_1._ParticleEffetsRef.ArcadeBeerParticleCameraStatus(true);
+                GameManager gameManager = GameManager._instance;
+                gameManager._ParticleEffetsRef.ArcadeBeerParticleCameraStatus(true);
                 ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Hide_Banner_Ads, string.Empty);
-                GameManager_1.OnGameRestart();
+                gameManager.OnGameRestart();
                 LoadNewScreen(gameObject.name, "QuickPlayGameplay", _ScreenManager);
                 ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.GoogleAnalyticsEvent, "Quick Play_Quick Play_OnGameoverReplay");
                 break;
