@@ -85,7 +85,7 @@ public class PowerUpsHandler : MonoBehaviour {
     {
         if (GameManager._instance._GameMode == eGameMode.Arcade)
         {
-            mGoPowerUp[miPowerUpIndex] = Instantiate(_GoPowerUpObj) as GameObject;
+            mGoPowerUp[miPowerUpIndex] = Instantiate(_GoPowerUpObj);
             mPlayerPattern = GameManager._instance._PatternGenerator._PlayerPatterns[0];
             _iPowerupCupID = UnityEngine.Random.Range(0, mPlayerPattern.GetCurrentCupsCount);
             mGoPowerUp[miPowerUpIndex].transform.position = GetPowerUpPosition();

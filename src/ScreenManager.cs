@@ -38,7 +38,7 @@ public class ScreenManager : MonoBehaviour
             GameObject lPrefabGO = GetGUIItemManagerPrefab(pName);
             if (lPrefabGO != null)
             {
-                GameObject lInstance = GameObject.Instantiate(lPrefabGO) as GameObject;
+                GameObject lInstance = GameObject.Instantiate(lPrefabGO);
                 lInstance.name = lPrefabGO.name;
                 lInstance.transform.SetParent(transform);
                 GUIItemsManager lScript = lInstance.GetComponent<GUIItemsManager>();
