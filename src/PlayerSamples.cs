@@ -120,8 +120,8 @@ public class PlayerSamples : MonoBehaviour
 
 
         string FileName;
-        int SampleCount = UnityEngine.Random.Range(1, mFilesCount[accuracyIndex]);
-        FileName = "SampleData" + SampleCount + "";
+        int SampleNumber = UnityEngine.Random.Range(1, mFilesCount[accuracyIndex]);
+        FileName = "SampleData" + SampleNumber + "";
 
         try
         {
