@@ -25,13 +25,13 @@ public class ParticleEffectsHandler : MonoBehaviour {
 	#region Cup Hit Effect
 	public void ActivateCupHitEffect(Vector3 pPosition)
 	{
-		GameObject go = Instantiate (_goCupHitEffect) as GameObject;
+		GameObject go = Instantiate (_goCupHitEffect);
 		go.transform.position = pPosition;
 	}
 
 	public void ActivateBeerSplashEffect(Vector3 pPosition)
 	{
-		GameObject go = Instantiate (_BeerSplashEffect) as GameObject;
+		GameObject go = Instantiate (_BeerSplashEffect);
 		pPosition.x += (0.0075f);
 		pPosition.y += (0.005f);
 		go.transform.position = pPosition;
@@ -39,7 +39,7 @@ public class ParticleEffectsHandler : MonoBehaviour {
 
 	public void ActivateWinnerParticleEffect( Vector3 pPosition)
 	{
-		GameObject go = Instantiate (_WinnerEffect) as GameObject;
+		GameObject go = Instantiate (_WinnerEffect);
 		go.transform.position = pPosition;
 	}
 
@@ -102,7 +102,7 @@ public class ParticleEffectsHandler : MonoBehaviour {
 	{
 		if (mCupRemoveParticle == null) 
 		{
-			mCupRemoveParticle = Instantiate (_CupRemoveEffect) as GameObject;
+			mCupRemoveParticle = Instantiate (_CupRemoveEffect);
 			PlayersController temp = GameManager._instance._PlayersDataRef;
 			temp.NoOfCupsRemoved++;
 			mCupRemoveParticle.transform.position = new Vector3 (pCupPosition.x, pCupPosition.y - 0.05f, pCupPosition.z);
@@ -120,7 +120,7 @@ public class ParticleEffectsHandler : MonoBehaviour {
 	{
 		if (mFireParticleRef == null) 
 		{
-			mFireParticleRef = Instantiate (_FireParticle) as GameObject;
+			mFireParticleRef = Instantiate (_FireParticle);
 		}
 	}
 

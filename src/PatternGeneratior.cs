@@ -23,12 +23,12 @@ public class PatternGeneratior : MonoBehaviour {
 	//|| Cup Pattern Rearange controller Script Reference
 	public PatternRearrangeController LocalPatternRearrangeController
 	{
-		get { return mgoPlayerPatterns[0].GetComponent<PatternRearrangeController>()as PatternRearrangeController; }
+		get { return mgoPlayerPatterns[0].GetComponent<PatternRearrangeController>(); }
 	}
 
 	public PatternRearrangeController OpponentPatternRearrangeController
 	{
-		get { return mgoPlayerPatterns[1].GetComponent<PatternRearrangeController>()as PatternRearrangeController; }
+		get { return mgoPlayerPatterns[1].GetComponent<PatternRearrangeController>(); }
 	}
 
 	public PatternRearrangeController[] _PlayerPatterns;
@@ -69,9 +69,9 @@ public class PatternGeneratior : MonoBehaviour {
 				switch (GameManager._instance._GameMode) 
 				{
 					case eGameMode.Arcade:
-						mgoPlayerPatterns[0] = Instantiate (_Petterns[0]) as GameObject;
+						mgoPlayerPatterns[0] = Instantiate (_Petterns[0]);
 						_PlayerPatterns = new PatternRearrangeController[1];
-						_PlayerPatterns[0] = mgoPlayerPatterns[0].GetComponent<PatternRearrangeController>()as PatternRearrangeController;
+						_PlayerPatterns[0] = mgoPlayerPatterns[0].GetComponent<PatternRearrangeController>();
 						break;
 					case eGameMode.PlayWinCash:
 					case eGameMode.Play1On1:
@@ -80,19 +80,19 @@ public class PatternGeneratior : MonoBehaviour {
 						_PlayerPatterns = new PatternRearrangeController[2];
 						for( int p = 0; p < miTotalPlayers; p++)
 						{
-							mgoPlayerPatterns[p] = Instantiate (_Petterns[0]) as GameObject;
+							mgoPlayerPatterns[p] = Instantiate (_Petterns[0]);
 							if(!p.Equals(0))
 							{
 							mgoPlayerPatterns[p].transform.position = new Vector3 (-0.038f,1.815f,-10.174f);
 							mV3OpponentPatternPos = mgoPlayerPatterns[p].transform.position;
 							mgoPlayerPatterns[p].transform.eulerAngles = mRotation.eulerAngles;
-							_PlayerPatterns[1] = mgoPlayerPatterns[1].GetComponent<PatternRearrangeController>()as PatternRearrangeController;
+							_PlayerPatterns[1] = mgoPlayerPatterns[1].GetComponent<PatternRearrangeController>();
 							mgoPlayerPatterns[p].name = "OpponentPattern";
 							}
 							else
 							{
 								mV3PlayerPatternPos = mgoPlayerPatterns[0].transform.position;
-								_PlayerPatterns[0] = mgoPlayerPatterns[0].GetComponent<PatternRearrangeController>()as PatternRearrangeController;
+								_PlayerPatterns[0] = mgoPlayerPatterns[0].GetComponent<PatternRearrangeController>();
 								mgoPlayerPatterns[p].name = "PlayerPattern";
 							}
 						}
@@ -100,7 +100,7 @@ public class PatternGeneratior : MonoBehaviour {
 						_PlayerPatterns = new PatternRearrangeController[miTotalPlayers];
 						for(int p = 0; p < miTotalPlayers; p++)
 						{
-							_PlayerPatterns[p] = mgoPlayerPatterns[p].GetComponent<PatternRearrangeController>()as PatternRearrangeController;
+							_PlayerPatterns[p] = mgoPlayerPatterns[p].GetComponent<PatternRearrangeController>();
 						}
 
 						break;
@@ -346,8 +346,8 @@ public class PatternGeneratior : MonoBehaviour {
 
 		if (GameManager._instance._GameState != eGameState.eGameOver) 
 		{
-			mgoPlayerPatterns [0] = Instantiate (_Petterns [0]) as GameObject;
-			_PlayerPatterns[0] = mgoPlayerPatterns[0].GetComponent<PatternRearrangeController>()as PatternRearrangeController;
+			mgoPlayerPatterns [0] = Instantiate (_Petterns [0]);
+			_PlayerPatterns[0] = mgoPlayerPatterns[0].GetComponent<PatternRearrangeController>();
 			GameManager._instance._RackingInfoHandlerRef.ResetRackingInfo();
 		}
 		StopCoroutine ("DelayToLoadNewPattern");
