@@ -701,11 +701,9 @@ public class MainMenuUIManager :GuiItemsManagerExtended {
         if (s.Equals(string.Empty))
             return true;
 
-        string _date = s;
-
         // The stored string is parsed with the invariant culture it is saved in, and a value it
         // cannot parse makes Convert.ToDateTime throw.
-        DateTime lastBonusTime = Convert.ToDateTime(_date, CultureInfo.InvariantCulture);
+        DateTime lastBonusTime = Convert.ToDateTime(s, CultureInfo.InvariantCulture);
 
         double elapsedSeconds = DateTime.Now.Subtract(lastBonusTime).TotalSeconds;
 

@@ -354,13 +354,12 @@ public class MultiPlayerGamePlayManager : GuiItemsManagerExtended
                 mNoOfRackingsused--;
                 GameManager._instance._PlayerProfilerHandlerRef.PlayerShuffleCount = mNoOfRackingsused;
                 PlayerPrefs.SetInt("JShufflCount", mNoOfRackingsused);
-                GameManager mGameManager = GameManager._instance;
                 _ResetPatternButton.gameObject.SetActive(false);
                 _P1SliderBG.SetActive(false);
                 _P1SliderGreenBorder.SetActive(false);
 
                 RemainingRackingsText.text = "x" + mNoOfRackingsused;
-                mGameManager._PatternGenerator.PatternsRearrange(0);
+                GameManager._instance._PatternGenerator.PatternsRearrange(0);
                 break;
             default:
                 break;

@@ -103,8 +103,7 @@ public class ParticleEffectsHandler : MonoBehaviour {
 		if (mCupRemoveParticle == null) 
 		{
 			mCupRemoveParticle = Instantiate (_CupRemoveEffect);
-			PlayersController temp = GameManager._instance._PlayersDataRef;
-			temp.NoOfCupsRemoved++;
+			GameManager._instance._PlayersDataRef.NoOfCupsRemoved++;
 			mCupRemoveParticle.transform.position = new Vector3 (pCupPosition.x, pCupPosition.y - 0.05f, pCupPosition.z);
 		}
 	}
