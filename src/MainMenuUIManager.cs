@@ -504,25 +504,25 @@ public class MainMenuUIManager :GuiItemsManagerExtended {
 	
 	public void PlayWinCashBut()
 	{
-		GameManager _Temp =GameManager._instance;
+		GameManager lGameManager =GameManager._instance;
 		
 		// Clearing the challenges tutorial flag stops TutorialStatus from highlighting the
 		// Challenges button from now on.
-		if (_Temp._PlayerProfilerHandlerRef.PlayerChallengesTutorialStatus)
+		if (lGameManager._PlayerProfilerHandlerRef.PlayerChallengesTutorialStatus)
 		{
-			_Temp._PlayerProfilerHandlerRef.PlayerChallengesTutorialStatus = false;
+			lGameManager._PlayerProfilerHandlerRef.PlayerChallengesTutorialStatus = false;
 		}
 		
-		_Temp._GameType = eGameType.SinglePlayer;
-		_Temp._PowerupsRef.DestroyAllPowerUps();
-		_Temp._GameMode = eGameMode.PlayWinCash;
+		lGameManager._GameType = eGameType.SinglePlayer;
+		lGameManager._PowerupsRef.DestroyAllPowerUps();
+		lGameManager._GameMode = eGameMode.PlayWinCash;
 		// Shake speed is zeroed before the challenges screen loads; the arcade particle camera is
 		// switched off after the load call, and control activation is delayed last.
-		_Temp._HandShakeRef.ShakingSpeed = 0;
+		lGameManager._HandShakeRef.ShakingSpeed = 0;
 		
 		LoadNewScreen(this.transform.name, "Challenges", _ScreenManager);
-        _Temp._ParticleEffetsRef.ArcadeBeerParticleCameraStatus(false);
-		_Temp.SetControlActivationDelay();
+        lGameManager._ParticleEffetsRef.ArcadeBeerParticleCameraStatus(false);
+		lGameManager.SetControlActivationDelay();
 	}
 	
 	// Called when the google play operation is completed.
@@ -609,13 +609,13 @@ public class MainMenuUIManager :GuiItemsManagerExtended {
 	// Loads the Offline game screen
 	private void LoadOfflineMode()
 	{
-		GameManager _Temp =GameManager._instance;
+		GameManager lGameManager =GameManager._instance;
 		// Unlike PlayWinCashBut, _GameType is not set here, so it keeps whatever value it already
 		// had.
-		_Temp._GameMode = eGameMode.Play1On1;
-		_Temp._AIControllerRef.isEditMode = false;
-		_Temp._PowerupsRef.DestroyAllPowerUps();
-		_Temp._HandShakeRef.ShakingSpeed = 0;
+		lGameManager._GameMode = eGameMode.Play1On1;
+		lGameManager._AIControllerRef.isEditMode = false;
+		lGameManager._PowerupsRef.DestroyAllPowerUps();
+		lGameManager._HandShakeRef.ShakingSpeed = 0;
 		LoadNewScreen(this.transform.name, "Play1On1Screen",_ScreenManager);
 	}
 	
@@ -696,14 +696,14 @@ public class MainMenuUIManager :GuiItemsManagerExtended {
     bool CheckBonusAvailability()
     {
         // An empty or missing value counts as never claimed and makes the bonus available.
-        string s = PlayerPrefs.GetString("DailyBonusLastActivateDate");
+        string lastBonusDate = PlayerPrefs.GetString("DailyBonusLastActivateDate");
 
-        if (s.Equals(string.Empty))
+        if (lastBonusDate.Equals(string.Empty))
             return true;
 
         // The stored string is parsed with the invariant culture it is saved in, and a value it
         // cannot parse makes Convert.ToDateTime throw.
-        DateTime lastBonusTime = Convert.ToDateTime(s, CultureInfo.InvariantCulture);
+        DateTime lastBonusTime = Convert.ToDateTime(lastBonusDate, CultureInfo.InvariantCulture);
 
         double elapsedSeconds = DateTime.Now.Subtract(lastBonusTime).TotalSeconds;
 

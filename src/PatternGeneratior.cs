@@ -184,7 +184,7 @@ public class PatternGeneratior : MonoBehaviour {
 		if(GameManager._instance._GameState == eGameState.eGameOver || GameManager._instance._IsBouncyHitPopupActivated)
 			return;
 
-		PlayersController temp = GameManager._instance._PlayersDataRef;
+		PlayersController playersData = GameManager._instance._PlayersDataRef;
 		if (!GameManager._instance._IsBouncyHit)
 		{
 			switch (GameManager._instance._GameMode) 
@@ -192,12 +192,12 @@ public class PatternGeneratior : MonoBehaviour {
 			case eGameMode.Arcade:
 				if (!mIsBouncyHit) 
 				{
-					temp.ContinuesHitCount = temp.ContinuesHitCount + 1;
+					playersData.ContinuesHitCount = playersData.ContinuesHitCount + 1;
 					int maxContinousStreakSession = GameManager._instance._PlayerProfilerHandlerRef.ContinousStreakSession;
 
-					if (temp.ContinuesHitCount >= 2 && (temp.ContinuesHitCount > maxContinousStreakSession))
+					if (playersData.ContinuesHitCount >= 2 && (playersData.ContinuesHitCount > maxContinousStreakSession))
 					{	
-						GameManager._instance._PlayerProfilerHandlerRef.ContinousStreakSession = temp.ContinuesHitCount;
+						GameManager._instance._PlayerProfilerHandlerRef.ContinousStreakSession = playersData.ContinuesHitCount;
 					}
 					
 					UIHandler.Instance._QuickPlayUIManagerRef.UpdateContinousShots();
@@ -212,8 +212,8 @@ public class PatternGeneratior : MonoBehaviour {
 			case eGameMode.PlayWithFriends:
 				if(!mIsBouncyHit)
 				{
-					temp.ContinuesHitCount = temp.ContinuesHitCount + 1;
-					if(temp.ContinuesHitCount <= 3)
+					playersData.ContinuesHitCount = playersData.ContinuesHitCount + 1;
+					if(playersData.ContinuesHitCount <= 3)
 						UIHandler.Instance._MultiPlayerGamePlayRef.EnableFireIndicators();
 				}
 				else
@@ -227,15 +227,15 @@ public class PatternGeneratior : MonoBehaviour {
 		}
 		else
 		{
-			temp.ContinuesHitCount = temp.ContinuesHitCount + 1;
+			playersData.ContinuesHitCount = playersData.ContinuesHitCount + 1;
 			mIsBouncyHit = true;
 			switch (GameManager._instance._GameMode)
 			{
 				case eGameMode.Arcade:
 					int maxContinousStreakSession = GameManager._instance._PlayerProfilerHandlerRef.ContinousStreakSession;
-					if (temp.ContinuesHitCount >= 2 && (temp.ContinuesHitCount > maxContinousStreakSession)) 
+					if (playersData.ContinuesHitCount >= 2 && (playersData.ContinuesHitCount > maxContinousStreakSession)) 
 					{	
-						GameManager._instance._PlayerProfilerHandlerRef.ContinousStreakSession = temp.ContinuesHitCount;
+						GameManager._instance._PlayerProfilerHandlerRef.ContinousStreakSession = playersData.ContinuesHitCount;
 					}
 
 					UIHandler.Instance._QuickPlayUIManagerRef.UpdateContinousShots();
@@ -243,13 +243,13 @@ public class PatternGeneratior : MonoBehaviour {
 				case eGameMode.PlayWinCash:
 				case eGameMode.Play1On1:
 				case eGameMode.PlayWithFriends:
-					temp.NoOfBounceShots++;	
-					if(temp.ContinuesHitCount <=3)
+					playersData.NoOfBounceShots++;	
+					if(playersData.ContinuesHitCount <=3)
 								UIHandler.Instance._MultiPlayerGamePlayRef.EnableFireIndicators();
 					break;
 			}
 
-			if(temp.GetCurrentPlayerID.Equals(1))
+			if(playersData.GetCurrentPlayerID.Equals(1))
 			{
 				if(_PlayerPatterns[1].GetCurrentCupsCount.Equals(1))
 				{
@@ -361,12 +361,12 @@ public class PatternGeneratior : MonoBehaviour {
 			{
 				bool isCutRemoved = false;
 				int iCupID = -1;
-				CJSON.JSONObject pChallengeID = PlayerSamples.Instance.AISamples;
-					int iLength = pChallengeID.GetField ("_StepShotRemovedCupIds").list.Count;
+				CJSON.JSONObject pAISamples = PlayerSamples.Instance.AISamples;
+					int iLength = pAISamples.GetField ("_StepShotRemovedCupIds").list.Count;
 					if (iLength > 0) 
 					{
 						if(mRemoveCupID <iLength)
-							iCupID = (int)pChallengeID.GetField ("_StepShotRemovedCupIds").list [mRemoveCupID].n;
+							iCupID = (int)pAISamples.GetField ("_StepShotRemovedCupIds").list [mRemoveCupID].n;
 					}
 
 				if (iCupID >= 0) 

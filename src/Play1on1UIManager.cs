@@ -125,14 +125,14 @@ public class Play1on1UIManager : GuiItemsManagerExtended
         Debug.Log("Start132");
         BeginEntry(null);
 
-        int lTemp = 0;
+        int lAffordableRooms = 0;
 
 
         for (int i = 0; i < _RoomInfo.Length; i++)
         {
             if (GameManager._instance._PlayerProfilerHandlerRef.PlayerTotalCoins >= _RoomInfo[i].EntryCoins)
             {
-                lTemp++;
+                lAffordableRooms++;
 
             }
             else
@@ -148,7 +148,7 @@ public class Play1on1UIManager : GuiItemsManagerExtended
         }
         else
         {
-            _scrollRef.SetInitialScrollPos(lTemp - 1);
+            _scrollRef.SetInitialScrollPos(lAffordableRooms - 1);
         }
         InitilizeData();
 

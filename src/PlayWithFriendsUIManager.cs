@@ -15,9 +15,9 @@ public class PlayWithFriendsUIManager : GuiItemsManagerExtended
             lFriend.transform.localScale = new Vector3(1f, 1f, 1f);
             lFriend.transform.name = string.Empty + l_Index;
         }
-        Vector3 upSpeed = _ItemsHolder.transform.position;
-        upSpeed.y -= _TotalFriendsCount * 124;
-        _ItemsHolder.transform.position = upSpeed;
+        Vector3 lHolderPosition = _ItemsHolder.transform.position;
+        lHolderPosition.y -= _TotalFriendsCount * 124;
+        _ItemsHolder.transform.position = lHolderPosition;
         InitializeChildGUI();
     }
     // Use this for initialization
