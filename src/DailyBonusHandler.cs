@@ -81,11 +81,11 @@ public class BeerPongDailyBonusHandler : TimedBonusHandler
     {
         for (int i = 0; i < 10; i++)
         {
-            StartCoroutine(inst(i * 0.08f));
+            StartCoroutine(InstantiateCoins(i * 0.08f));
         }
     }
 
-    IEnumerator inst(float time)
+    IEnumerator InstantiateCoins(float time)
     {
         yield return new WaitForSeconds(time);
         GameObject go = null;

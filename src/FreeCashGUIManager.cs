@@ -472,7 +472,7 @@ public class FreeCashGUIManager : GuiItemsManagerExtended
 		
 		for (int i = 0; i < 10; i++)
 		{			
-			StartCoroutine (inst (pRefObject, i * 0.08f));		
+			StartCoroutine (InstantiateCoins (pRefObject, i * 0.08f));		
 		}
 		Invoke ("UpdateCoinsText", 1.25f);
 	}
@@ -484,7 +484,7 @@ public class FreeCashGUIManager : GuiItemsManagerExtended
 	/// <returns>The instantiate.</returns>
 	/// <param name="pRefObject">P reference object.</param>
 	/// <param name="time">Time.</param>
-	IEnumerator inst (GameObject pRefObject, float time)
+	IEnumerator InstantiateCoins (GameObject pRefObject, float time)
 	{
 		yield return new WaitForSeconds (time);
 		GameObject go = Instantiate (pRefObject);

@@ -206,11 +206,11 @@ public class OpponentSelectionUIManager : GuiItemsManagerExtended
         isStart = true;
         for (int i = 0; i < 10; i++)
         {
-            StartCoroutine(inst(i * 0.08f));
+            StartCoroutine(InstantiateCoins(i * 0.08f));
         }
     }
 
-    System.Collections.IEnumerator inst(float time)
+    System.Collections.IEnumerator InstantiateCoins(float time)
     {
         yield return new WaitForSeconds(time);
 
