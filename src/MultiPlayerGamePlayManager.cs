@@ -69,7 +69,7 @@ public class MultiPlayerGamePlayManager : GuiItemsManagerExtended
 	private GameObject _SliderValue;
 
 	private Image mCurrentTimer;
-    private float mfRunningTimeNanoSec = 0;
+    private float mfTurnRunningTime = 0;
     public bool mbRunTimer;
     private bool mbStartSessionTimer;
     private float  mfRunningTime;
@@ -192,12 +192,12 @@ public class MultiPlayerGamePlayManager : GuiItemsManagerExtended
 
         if (mbRunTimer && !mbIsPaused )
         {
-            mfRunningTimeNanoSec += Time.deltaTime;
+            mfTurnRunningTime += Time.deltaTime;
             if (GameManager._instance._TurnToMakeThrow == eTurnToMakeThrow.Player)
             {
-                if(mfRunningTimeNanoSec <= _Timer && GameManager._instance._PlayerProfilerHandlerRef.timeDiffrenceInSeconds < 8)
+                if(mfTurnRunningTime <= _Timer && GameManager._instance._PlayerProfilerHandlerRef.timeDiffrenceInSeconds < 8)
                 {
-                    mCurrentTimer.fillAmount = mfRunningTimeNanoSec / _Timer;
+                    mCurrentTimer.fillAmount = mfTurnRunningTime / _Timer;
                 }
                 else
                 {
@@ -215,9 +215,9 @@ public class MultiPlayerGamePlayManager : GuiItemsManagerExtended
              else if (GameManager._instance._TurnToMakeThrow == eTurnToMakeThrow.AI)
             {
                 GameManager._instance._PlayerProfilerHandlerRef.timeDiffrenceInSeconds = 0;
-                 if (mfRunningTimeNanoSec <= _Timer)
+                 if (mfTurnRunningTime <= _Timer)
                  {
-                    mCurrentTimer.fillAmount = mfRunningTimeNanoSec / _Timer;
+                    mCurrentTimer.fillAmount = mfTurnRunningTime / _Timer;
                  }
                 else
                 {
@@ -380,7 +380,7 @@ public class MultiPlayerGamePlayManager : GuiItemsManagerExtended
             }
             P2BGGlow.SetActive(false);
             SetForceProgressBarValue(0);
-            mfRunningTimeNanoSec = 0;
+            mfTurnRunningTime = 0;
             mCurrentTimer = _Player1Timer;
             _Player2Timer.fillAmount = 0;
             mbRunTimer = true;
@@ -394,7 +394,7 @@ public class MultiPlayerGamePlayManager : GuiItemsManagerExtended
             _ResetPatternButton.gameObject.SetActive(false);
             _P1SliderBG.SetActive(false);
             _P1SliderGreenBorder.SetActive(false);
-            mfRunningTimeNanoSec = 0;
+            mfTurnRunningTime = 0;
             mCurrentTimer = _Player2Timer;
             _Player1Timer.fillAmount = 0;
             mbRunTimer = true;
@@ -591,7 +591,7 @@ public class MultiPlayerGamePlayManager : GuiItemsManagerExtended
     {
         _Player1Timer.fillAmount = 0;
         _Player2Timer.fillAmount = 0;
-        mfRunningTimeNanoSec = 0;
+        mfTurnRunningTime = 0;
         Time.timeScale = 0.8f;
         mbRunTimer = false;
         mbIsPaused = false;

@@ -123,7 +123,7 @@ namespace ir.alsavia.lib.Unity.Scripts {
 
 		private float mfRunningTimeSec;
 
-		private float mfRunningTimeNanoSec;
+		private float mfRunningTimeFraction;
 
 		private float mfFireModeTimer;
 
@@ -312,9 +312,9 @@ namespace ir.alsavia.lib.Unity.Scripts {
 
 			if (gmRef._GameState == eGameState.eRunning) {
 				if (!mbIsPaused) {
-					mfRunningTimeNanoSec += Time.deltaTime;
-					if (mfRunningTimeNanoSec >= 1f) {
-						mfRunningTimeNanoSec = 0f;
+					mfRunningTimeFraction += Time.deltaTime;
+					if (mfRunningTimeFraction >= 1f) {
+						mfRunningTimeFraction = 0f;
 						UpdateTime();
 					}
 
@@ -410,7 +410,7 @@ namespace ir.alsavia.lib.Unity.Scripts {
 			_BeerMeterControllerRef.OnRestart();
 			mfRunningTimeSec = _fTargetTime;
 			_TimeText.text = mfRunningTimeSec + string.Empty;
-			mfRunningTimeNanoSec = 0f;
+			mfRunningTimeFraction = 0f;
 			_ScoreText.text = "0";
 			_BeerProgressBar.fillAmount = 0f;
 
@@ -527,7 +527,7 @@ namespace ir.alsavia.lib.Unity.Scripts {
 		public void UpdateOnRevive(int pTime) {
 			mfRunningTimeSec += pTime;
 			_TimeText.text = mfRunningTimeSec + string.Empty;
-			mfRunningTimeNanoSec = 0f;
+			mfRunningTimeFraction = 0f;
 
 			gmRef._GameState = eGameState.eRunning;
 			gmRef._InputControllerRef.ActivateControl();
