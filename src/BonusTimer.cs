@@ -42,13 +42,13 @@ public class BonusTimer : MonoBehaviour
 		{
             int i = seconds;
 
-            int h = i / 600;
-            string hours = (h > 0) ? "" + h : "0";
-            i -= h * 600;
+            int m = i / 600;
+            string minutes1 = (m > 0) ? "" + m : "0";
+            i -= m * 600;
 
-            int m = i / 60;
-            string minutes = m > 0 ? "" + m: "0";
-            i -= m * 60;
+            int m1 = i / 60;
+            string minutes2 = m1 > 0 ? "" + m1: "0";
+            i -= m1 * 60;
 
             int s = i / 10;
             string seconds1 = (s > 0) ? "" + s : "0";
@@ -58,7 +58,7 @@ public class BonusTimer : MonoBehaviour
             string seconds2 = (s1 > 0) ? "" + s1 : "0";
             i -= s1;
 			
-            _TextMesh.text = hours + minutes + " : " + seconds1 + "" + seconds2;
+            _TextMesh.text = minutes1 + minutes2 + " : " + seconds1 + "" + seconds2;
 		}
     }
 
