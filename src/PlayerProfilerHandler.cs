@@ -830,7 +830,6 @@ public class PlayerProfilerHandler : MonoBehaviour
     #region WAITING_TIME_HANDLER
     void OnApplicationPause(bool isPause)
     {
-        bool debug = true;
         if (!isPause)
         {
 
@@ -840,7 +839,7 @@ public class PlayerProfilerHandler : MonoBehaviour
             }
         }
 
-        else if (isPause == debug)
+        else if (isPause)
         {
             SavePlayerInfo();
 
